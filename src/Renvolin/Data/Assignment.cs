@@ -1,0 +1,113 @@
+using SolidWorks.Interop.sldworks;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using SolidWorks.Interop.swconst;
+using Renvolin.Utilities;
+using Renvolin.ConfigurationNS;
+
+namespace Renvolin.Data
+{
+    public class Assignment
+    {
+        public string userName;
+        public string folderPath;
+        public string zippedFolderPath;
+        public bool isZippedFolder;
+
+        /// <summary>
+        /// Returns the username from a file name, or the lowercased name when no identifiers or
+        /// match are found, or an empty string if anything throws.
+        /// </summary>
+        public static string extractUserName(string fileNameOriginal)
+        {
+            String fileName = Path.GetFileNameWithoutExtension(fileNameOriginal);
+            string usernameToReturn;
+            try
+            {
+                if (!Configuration.UseRegularExpression)
+                {
+                    fileName = fileName.ToLower() ;
+                    int indexOfBeginIdentifier = fileName.Length;
+                    int usernameStartIndex = fileName.Length;
+                    
+                    string configBeginIdentifier = Configuration.UsernameBeginIdentifier;
+                    configBeginIdentifier = configBeginIdentifier.ToLower();
+                    // If the begin identifier is absent, IndexOf gives -1, so the start becomes
+                    // its length minus 1; for an empty identifier the start is 0.
+                    indexOfBeginIdentifier = fileName.IndexOf(configBeginIdentifier) + configBeginIdentifier.Length;
+                    if (indexOfBeginIdentifier < usernameStartIndex)
+                    {
+                        usernameStartIndex = indexOfBeginIdentifier;
+                    }
+
+                    int usernameEndIndex = fileName.Length;
+                    string configEndIdentifier = Configuration.UsernameEndIdentifier;
+                    configEndIdentifier = configEndIdentifier.ToLower();
+                    // The end identifier is searched only after the start, so a matching text
+                    // earlier in the name is ignored.
+                    int indexOfEndIdentifier = fileName.IndexOf(configEndIdentifier, usernameStartIndex);
+                    if (indexOfEndIdentifier < usernameEndIndex && indexOfEndIdentifier != -1)
+                    {
+                        usernameEndIndex = indexOfEndIdentifier;
+                    }
+
+                    // Example: "hw1_jdoe_part" with begin "hw1_" and end "_" gives start 4, end 8
+                    // and username "jdoe".
+                    int lengthofUsername = Math.Abs(usernameEndIndex - usernameStartIndex);
+                    if (lengthofUsername == 0) {
+                        usernameToReturn = fileName;
+                    } else
+                    {
+                        String newString = fileName.Substring(usernameStartIndex, lengthofUsername);
+                        usernameToReturn = newString;
+                    }
+                }
+                else {//if regular expression 
+
+                    System.Text.RegularExpressions.Match regExMatch = System.Text.RegularExpressions.Regex.Match(fileName, Configuration.RegularExpressionSyntax);
+                    string newFileName = regExMatch.Value;
+                    if(newFileName.Length == 0) {
+                        // With no match the whole name is lowercased, but a matched value keeps
+                        // its original case.
+                        usernameToReturn = fileName.ToLower();
+                    }else
+                    {
+                        usernameToReturn = newFileName;
+                    }
+                }
+            }
+            catch (Exception e) {
+                usernameToReturn = "";
+            }
+
+            return usernameToReturn;
+        }
+
+        /// <summary>
+        /// For a zipped submission the unzipped folder is a sibling of the zip, named after the
+        /// user.
+        /// </summary>
+        internal string GetUnzippedName()
+        {
+
+            if (isZippedFolder)
+            {
+                string parentDirectory = Path.GetDirectoryName(folderPath);
+                unzippedFolderPath = Path.Combine(parentDirectory, userName);
+                return unzippedFolderPath;
+            }
+            else
+            {
+                unzippedFolderPath = folderPath;
+                return unzippedFolderPath;
+            }
+        }
+
+        public List<SWFile> submittedFiles = new List<SWFile>();
+
+
+        private string unzippedFolderPath;
+    }
+
+}

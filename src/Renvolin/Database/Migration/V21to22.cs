@@ -1,0 +1,475 @@
+using System.Data.Entity.Migrations;
+
+namespace Renvolin.Database.Migration
+{
+   internal class V21to22 : Migration
+    {
+        /// <summary>
+        /// SQLite cannot add constraints or defaults to an existing table, so this script rebuilds
+        /// RubricItem. It copies the rows aside, drops the table, recreates it with the new
+        /// time-limit columns, then copies the rows back.
+        /// </summary>
+        readonly string updateRuCmd = @"
+PRAGMA foreign_keys = 0;
+
+CREATE TABLE sqlitestudio_temp_table AS SELECT *
+FROM RubricItem;
+
+DROP TABLE RubricItem;
+
+CREATE TABLE RubricItem (
+IdRubricItem INTEGER PRIMARY KEY AUTOINCREMENT
+NOT NULL,
+DateCreated DATETIME,
+File_Id INTEGER NOT NULL,
+Name VARCHAR (100),
+PercentOfTotalGrade INTEGER DEFAULT 100,
+Assignment_Id INTEGER NOT NULL,
+isActive INTEGER DEFAULT 1,
+ruDefault INTEGER DEFAULT 0,
+UseCustomProperties INTEGER DEFAULT 0,
+Histogram BLOB,
+NumBins INTEGER,
+BinSize DOUBLE,
+NumPoints INTEGER,
+PhaseShift INTEGER,
+EstimatedAccuracyD1scores DOUBLE,
+UpperBoundOnD1RawScores INTEGER,
+DoCompareVolume INTEGER DEFAULT 0,
+VolumeErrorAllowed DOUBLE DEFAULT 1,
+VolumePercentOfGrade DOUBLE DEFAULT 10,
+DoCompareMaterial INTEGER DEFAULT 0,
+MaterialPercentOfGrade DOUBLE DEFAULT 10,
+DoCompareShape INTEGER DEFAULT 0,
+UsePartialCredit INTEGER DEFAULT 1,
+ShapePercentOfGrade DOUBLE DEFAULT 10,
+DoCompareCenterOfMass INTEGER DEFAULT 0,
+CenterOfMassPercentOfGrade DOUBLE DEFAULT 10,
+CenterOfMassPartialCredit INTEGER DEFAULT 1,
+UsePerecentErrorForCenterOfMass INTEGER DEFAULT 1,
+UseRangeErrorForCenterOfMass INTEGER DEFAULT 0,
+CenterOfMassPercentErrorAllowed DOUBLE DEFAULT 1,
+CenterOfMassRangeErrorAllowed DOUBLE DEFAULT 0.001,
+CheckFullyDefinedSketches INTEGER DEFAULT 0,
+FullyDefinedSketchPercentOfGrade DOUBLE DEFAULT 10,
+DoCheckForInterference INTEGER DEFAULT 0,
+CheckForInterferencePercentOfGrade DOUBLE DEFAULT 10,
+GeometricSimilaritySensitivity INTEGER NOT NULL
+DEFAULT 0,
+CheckUnits INTEGER DEFAULT (0),
+UnitCheckPercentOfGrade INTEGER DEFAULT (5),
+CheckNumberOfBodies INTEGER DEFAULT (0),
+BodyEquationType INTEGER DEFAULT (0),
+BodyCheckPercentOfGrade INTEGER DEFAULT (0),
+BodyCheckBodyNumber INTEGER DEFAULT (0),
+CheckNumberOfFeatures INTEGER DEFAULT (0),
+NumFeatureEquationType INTEGER DEFAULT (0),
+NumFeatureNumber INTEGER DEFAULT (10),
+NumFeaturesPercentOfGrade INTEGER DEFAULT (5),
+CheckForFixedSketchConstraint INTEGER DEFAULT (0),
+FixedSketchConstraintPercentOfGrade INTEGER DEFAULT (5),
+CheckNumRelationsPerSketch INTEGER DEFAULT (0),
+NumRelationsPerSketchPercentOfGrade INTEGER DEFAULT (5),
+NumRelationsPerSketchEquationType INTEGER DEFAULT (0),
+NumRelationsPerSketchNumber INTEGER DEFAULT (20),
+CheckForSpecificFeature1 INTEGER DEFAULT (0),
+CheckForSpecificFeature1PercentOfGrade INTEGER DEFAULT (5),
+CheckSpecificFeature1Name VARCHAR (200) DEFAULT 0,
+CheckSpecificFeature1EquationType INTEGER DEFAULT (0),
+CheckSpecificFeature1Number INTEGER DEFAULT (0),
+CheckForSpecificFeature2 INTEGER DEFAULT (0),
+CheckForSpecificFeature2PercentOfGrade INTEGER DEFAULT (5),
+CheckSpecificFeature2Name VARCHAR (200) DEFAULT 0,
+CheckSpecificFeature2EquationType INTEGER DEFAULT (0),
+CheckSpecificFeature2Number INTEGER DEFAULT (0),
+CheckForSpecificFeature3 INTEGER DEFAULT (0),
+CheckForSpecificFeature3PercentOfGrade INTEGER DEFAULT (5),
+CheckSpecificFeature3Name VARCHAR (200) DEFAULT 0,
+CheckSpecificFeature3EquationType INTEGER DEFAULT (0),
+CheckSpecificFeature3Number INTEGER DEFAULT (0),
+
+CheckForSpecificFeature4 INTEGER DEFAULT (0),
+CheckForSpecificFeature4PercentOfGrade INTEGER DEFAULT (5),
+CheckSpecificFeature4Name VARCHAR (200) DEFAULT 0,
+CheckSpecificFeature4EquationType INTEGER DEFAULT (0),
+CheckSpecificFeature4Number INTEGER DEFAULT (0),
+
+CheckForSpecificFeature5 INTEGER DEFAULT (0),
+CheckForSpecificFeature5PercentOfGrade INTEGER DEFAULT (5),
+CheckSpecificFeature5Name VARCHAR (200) DEFAULT 0,
+CheckSpecificFeature5EquationType INTEGER DEFAULT (0),
+CheckSpecificFeature5Number INTEGER DEFAULT (0),
+
+CheckNumberOfDrawingViews INTEGER DEFAULT (0),
+NumberOfDrawingViewsEquationType INTEGER DEFAULT (0),
+NumberOfDrawingViewsNumber INTEGER DEFAULT (0),
+NumberOfDrawingViewsPercentOfGrade INTEGER DEFAULT (0),
+CheckNumberAnnotationsInDrawing INTEGER DEFAULT (0),
+NumberAnnotationsInDrawingEquationType INTEGER DEFAULT (0),
+NumberAnnotationsInDrawingNumber INTEGER DEFAULT (0),
+NumberAnnotationsInDrawingPercentOfGrade INTEGER DEFAULT (0),
+CheckDrawingNamedViews INTEGER DEFAULT (0),
+DrawingNamedViewsRequiredNames VARCHAR (300) DEFAULT (0),
+DrawingNamedViewsNotAllowedNames VARCHAR (300) DEFAULT (0),
+DrawingNamedViewsUsePartialCredit INTEGER DEFAULT (0),
+DrawingNamedViewsPercentOfGrade INTEGER DEFAULT (0),
+DrawingViewTypesRequired VARCHAR (300) DEFAULT (0),
+ConfigurationOptionTypeRU INTEGER DEFAULT (1),
+ConfigurationNameToUseRU VARCHAR (300) DEFAULT (0),
+CheckTimelimit INTEGER DEFAULT (0),
+TimelimitPercentOfGrade INTEGER DEFAULT (0),
+TimelimitSpanMinutes INTEGER DEFAULT (60),
+CONSTRAINT fk_comparisonTargets_files1 FOREIGN KEY (
+File_Id
+)
+REFERENCES File (IdFile),
+CONSTRAINT fk_RubricItem_Assignment1 FOREIGN KEY (
+Assignment_Id
+)
+REFERENCES Assignment (IdAssignment)
+);
+
+INSERT INTO RubricItem (
+IdRubricItem,
+DateCreated,
+File_Id,
+Name,
+PercentOfTotalGrade,
+Assignment_Id,
+isActive,
+ruDefault,
+UseCustomProperties,
+Histogram,
+NumBins,
+BinSize,
+NumPoints,
+PhaseShift,
+EstimatedAccuracyD1scores,
+UpperBoundOnD1RawScores,
+DoCompareVolume,
+VolumeErrorAllowed,
+VolumePercentOfGrade,
+DoCompareMaterial,
+MaterialPercentOfGrade,
+DoCompareShape,
+UsePartialCredit,
+ShapePercentOfGrade,
+DoCompareCenterOfMass,
+CenterOfMassPercentOfGrade,
+CenterOfMassPartialCredit,
+UsePerecentErrorForCenterOfMass,
+UseRangeErrorForCenterOfMass,
+CenterOfMassPercentErrorAllowed,
+CenterOfMassRangeErrorAllowed,
+CheckFullyDefinedSketches,
+FullyDefinedSketchPercentOfGrade,
+DoCheckForInterference,
+CheckForInterferencePercentOfGrade,
+GeometricSimilaritySensitivity,
+CheckUnits,
+UnitCheckPercentOfGrade,
+CheckNumberOfBodies,
+BodyEquationType,
+BodyCheckPercentOfGrade,
+BodyCheckBodyNumber,
+CheckNumberOfFeatures,
+NumFeatureEquationType,
+NumFeatureNumber,
+NumFeaturesPercentOfGrade,
+CheckForFixedSketchConstraint,
+FixedSketchConstraintPercentOfGrade,
+CheckNumRelationsPerSketch,
+NumRelationsPerSketchPercentOfGrade,
+NumRelationsPerSketchEquationType,
+NumRelationsPerSketchNumber,
+CheckForSpecificFeature1,
+CheckForSpecificFeature1PercentOfGrade,
+CheckSpecificFeature1Name,
+CheckSpecificFeature1EquationType,
+CheckSpecificFeature1Number,
+CheckForSpecificFeature2,
+CheckForSpecificFeature2PercentOfGrade,
+CheckSpecificFeature2Name,
+CheckSpecificFeature2EquationType,
+CheckSpecificFeature2Number,
+CheckForSpecificFeature3,
+CheckForSpecificFeature3PercentOfGrade,
+CheckSpecificFeature3Name,
+CheckSpecificFeature3EquationType,
+CheckSpecificFeature3Number,
+CheckNumberOfDrawingViews,
+NumberOfDrawingViewsEquationType,
+NumberOfDrawingViewsNumber,
+NumberOfDrawingViewsPercentOfGrade,
+CheckNumberAnnotationsInDrawing,
+NumberAnnotationsInDrawingEquationType,
+NumberAnnotationsInDrawingNumber,
+NumberAnnotationsInDrawingPercentOfGrade,
+CheckDrawingNamedViews,
+DrawingNamedViewsRequiredNames,
+DrawingNamedViewsNotAllowedNames,
+DrawingNamedViewsUsePartialCredit,
+DrawingNamedViewsPercentOfGrade,
+DrawingViewTypesRequired,
+ConfigurationOptionTypeRU,
+ConfigurationNameToUseRU
+)
+SELECT IdRubricItem,
+DateCreated,
+File_Id,
+Name,
+PercentOfTotalGrade,
+Assignment_Id,
+isActive,
+ruDefault,
+UseCustomProperties,
+Histogram,
+NumBins,
+BinSize,
+NumPoints,
+PhaseShift,
+EstimatedAccuracyD1scores,
+UpperBoundOnD1RawScores,
+DoCompareVolume,
+VolumeErrorAllowed,
+VolumePercentOfGrade,
+DoCompareMaterial,
+MaterialPercentOfGrade,
+DoCompareShape,
+UsePartialCredit,
+ShapePercentOfGrade,
+DoCompareCenterOfMass,
+CenterOfMassPercentOfGrade,
+CenterOfMassPartialCredit,
+UsePerecentErrorForCenterOfMass,
+UseRangeErrorForCenterOfMass,
+CenterOfMassPercentErrorAllowed,
+CenterOfMassRangeErrorAllowed,
+CheckFullyDefinedSketches,
+FullyDefinedSketchPercentOfGrade,
+DoCheckForInterference,
+CheckForInterferencePercentOfGrade,
+GeometricSimilaritySensitivity,
+CheckUnits,
+UnitCheckPercentOfGrade,
+CheckNumberOfBodies,
+BodyEquationType,
+BodyCheckPercentOfGrade,
+BodyCheckBodyNumber,
+CheckNumberOfFeatures,
+NumFeatureEquationType,
+NumFeatureNumber,
+NumFeaturesPercentOfGrade,
+CheckForFixedSketchConstraint,
+FixedSketchConstraintPercentOfGrade,
+CheckNumRelationsPerSketch,
+NumRelationsPerSketchPercentOfGrade,
+NumRelationsPerSketchEquationType,
+NumRelationsPerSketchNumber,
+CheckForSpecificFeature1,
+CheckForSpecificFeature1PercentOfGrade,
+CheckSpecificFeature1Name,
+CheckSpecificFeature1EquationType,
+CheckSpecificFeature1Number,
+CheckForSpecificFeature2,
+CheckForSpecificFeature2PercentOfGrade,
+CheckSpecificFeature2Name,
+CheckSpecificFeature2EquationType,
+CheckSpecificFeature2Number,
+CheckForSpecificFeature3,
+CheckForSpecificFeature3PercentOfGrade,
+CheckSpecificFeature3Name,
+CheckSpecificFeature3EquationType,
+CheckSpecificFeature3Number,
+CheckNumberOfDrawingViews,
+NumberOfDrawingViewsEquationType,
+NumberOfDrawingViewsNumber,
+NumberOfDrawingViewsPercentOfGrade,
+CheckNumberAnnotationsInDrawing,
+NumberAnnotationsInDrawingEquationType,
+NumberAnnotationsInDrawingNumber,
+NumberAnnotationsInDrawingPercentOfGrade,
+CheckDrawingNamedViews,
+DrawingNamedViewsRequiredNames,
+DrawingNamedViewsNotAllowedNames,
+DrawingNamedViewsUsePartialCredit,
+DrawingNamedViewsPercentOfGrade,
+DrawingViewTypesRequired,
+ConfigurationOptionTypeRU,
+ConfigurationNameToUseRU
+FROM sqlitestudio_temp_table;
+
+DROP TABLE sqlitestudio_temp_table;
+
+CREATE INDEX [RubricItem.fk_comparisonTargets_files1_idx] ON RubricItem (
+'File_Id'
+);
+
+CREATE INDEX [RubricItem.fk_RubricItem_Assignment1_idx] ON RubricItem (
+'Assignment_Id'
+);
+
+PRAGMA foreign_keys = 1;
+";
+
+
+        /// <summary>
+        /// A SQLite view cannot be altered in place. It is dropped and recreated so that its column
+        /// list includes the time-limit fields. This command runs after the table rebuild, which is
+        /// when those columns exist.
+        /// </summary>
+        readonly string updateRubricItemJoinFileCmd = @"
+DROP VIEW RubricItemJoinFile;
+
+CREATE VIEW RubricItemJoinFile AS
+    SELECT RubricItem.IdRubricItem,
+           RubricItem.ruDefault,
+           RubricItem.DateCreated,
+           RubricItem.Histogram,
+           RubricItem.NumBins,
+           RubricItem.BinSize,
+           RubricItem.NumPoints,
+           RubricItem.PhaseShift,
+           RubricItem.EstimatedAccuracyD1scores,
+           RubricItem.UpperBoundOnD1RawScores,
+           RubricItem.ConfigurationOptionTypeRU,
+           RubricItem.ConfigurationNameToUseRU,
+           RubricItem.File_Id,
+           RubricItem.Name,
+           RubricItem.PercentOfTotalGrade,
+           RubricItem.DoCompareVolume,
+           RubricItem.VolumeErrorAllowed,
+           RubricItem.VolumePercentOfGrade,
+           RubricItem.DoCompareMaterial,
+           RubricItem.MaterialPercentOfGrade,
+           RubricItem.DoCompareShape,
+           RubricItem.UsePartialCredit,
+           RubricItem.ShapePercentOfGrade,
+           RubricItem.Assignment_Id,
+           RubricItem.DoCompareCenterOfMass,
+           RubricItem.CenterOfMassPercentOfGrade,
+           RubricItem.CenterOfMassPartialCredit,
+           RubricItem.UsePerecentErrorForCenterOfMass,
+           RubricItem.UseRangeErrorForCenterOfMass,
+           RubricItem.CenterOfMassPercentErrorAllowed,
+           RubricItem.CenterOfMassRangeErrorAllowed,
+           RubricItem.FullyDefinedSketchPercentOfGrade,
+           RubricItem.isActive,
+           RubricItem.UseCustomProperties,
+           RubricItem.CheckFullyDefinedSketches,
+           RubricItem.GeometricSimilaritySensitivity,
+           RubricItem.DoCheckForInterference,
+           RubricItem.CheckForInterferencePercentOfGrade,
+           RubricItem.CheckUnits,
+           RubricItem.UnitCheckPercentOfGrade,
+           RubricItem.CheckNumberOfBodies,
+           RubricItem.BodyEquationType,
+           RubricItem.BodyCheckPercentOfGrade,
+           RubricItem.BodyCheckBodyNumber,
+           RubricItem.CheckNumberOfFeatures,
+           RubricItem.NumFeatureEquationType,
+           RubricItem.NumFeatureNumber,
+           RubricItem.NumFeaturesPercentOfGrade,
+           RubricItem.CheckForFixedSketchConstraint,
+           RubricItem.FixedSketchConstraintPercentOfGrade,
+           RubricItem.CheckNumRelationsPerSketch,
+           RubricItem.NumRelationsPerSketchPercentOfGrade,
+           RubricItem.NumRelationsPerSketchEquationType,
+           RubricItem.NumRelationsPerSketchNumber,
+           RubricItem.CheckForSpecificFeature1,
+           RubricItem.CheckForSpecificFeature1PercentOfGrade,
+           RubricItem.CheckSpecificFeature1Name,
+           RubricItem.CheckSpecificFeature1EquationType,
+           RubricItem.CheckSpecificFeature1Number,
+           RubricItem.CheckForSpecificFeature2,
+           RubricItem.CheckForSpecificFeature2PercentOfGrade,
+           RubricItem.CheckSpecificFeature2Name,
+           RubricItem.CheckSpecificFeature2EquationType,
+           RubricItem.CheckSpecificFeature2Number,
+           RubricItem.CheckForSpecificFeature3,
+           RubricItem.CheckForSpecificFeature3PercentOfGrade,
+           RubricItem.CheckSpecificFeature3Name,
+           RubricItem.CheckSpecificFeature3EquationType,
+           RubricItem.CheckSpecificFeature3Number,
+
+            RubricItem.CheckForSpecificFeature4,
+           RubricItem.CheckForSpecificFeature4PercentOfGrade,
+           RubricItem.CheckSpecificFeature4Name,
+           RubricItem.CheckSpecificFeature4EquationType,
+           RubricItem.CheckSpecificFeature4Number,
+
+    RubricItem.CheckForSpecificFeature5,
+           RubricItem.CheckForSpecificFeature5PercentOfGrade,
+           RubricItem.CheckSpecificFeature5Name,
+           RubricItem.CheckSpecificFeature5EquationType,
+           RubricItem.CheckSpecificFeature5Number,
+
+           RubricItem.CheckNumberOfDrawingViews,
+           RubricItem.NumberOfDrawingViewsEquationType,
+           RubricItem.NumberOfDrawingViewsNumber,
+           RubricItem.NumberOfDrawingViewsPercentOfGrade,
+           RubricItem.CheckNumberAnnotationsInDrawing,
+           RubricItem.NumberAnnotationsInDrawingEquationType,
+           RubricItem.NumberAnnotationsInDrawingNumber,
+           RubricItem.NumberAnnotationsInDrawingPercentOfGrade,
+           RubricItem.CheckDrawingNamedViews,
+           RubricItem.DrawingNamedViewsRequiredNames,
+           RubricItem.DrawingNamedViewsNotAllowedNames,
+           RubricItem.DrawingNamedViewsUsePartialCredit,
+           RubricItem.DrawingNamedViewsPercentOfGrade,
+           RubricItem.DrawingViewTypesRequired,
+           RubricItem.CheckTimelimit,
+           RubricItem.TimelimitPercentOfGrade,
+           RubricItem.TimelimitSpanMinutes,
+           File.FilePath,
+           File.FileName,
+           File.TypeSW,
+           File.Mass,
+           File.Volume,
+           File.Density,
+           File.SurfaceArea,
+           File.CenterOfMassX,
+           File.CenterOfMassY,
+           File.CenterOfMassZ,
+           File.SwSumInfoSavedBy,
+           File.SwSumInfoCreationDate,
+           File.SwSumInfoSavedDate,
+           File.PrincipleMomentOfInertiaX,
+           File.PrincipleMomentOfInertiaY,
+           File.PrincipleMomentOfInertiaZ,
+           File.ConstraintStatus,
+           File.ConfigurationName,
+           File.HasInterference,
+           File.Units,
+           File.NumberOfBodies,
+           File.NumberOfFeatures,
+           File.NumberOfFeaturesAfterOrigin,
+           File.NumberOfViews,
+           File.NumberOfAnnotations
+      FROM RubricItem
+           JOIN
+           File ON RubricItem.File_Id = File.IdFile;
+
+
+";
+
+        /// <summary>
+        /// The schema number of the current database is handed in so the migration can be compared
+        /// against the version it upgrades from. The two commands run in the order added: table
+        /// rebuild first, then the view that reads its new columns.
+        /// </summary>
+        public V21to22(int currentSchemaNumber)
+        {
+            // This migration applies to a database at schema version 21 and moves it to 22.
+            dbVersionToUpdate = 21;
+            currentDBScheme = currentSchemaNumber;
+            // The table must exist with its new columns before the view is recreated. The view
+            // names CheckTimelimit and the other new fields, so reversing these two lines would
+            // fail.
+            sqlcommandstoRun.Add(updateRuCmd);
+            sqlcommandstoRun.Add(updateRubricItemJoinFileCmd);
+        }
+
+
+    }
+}
