@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using System.Reflection;
 using System.Windows;

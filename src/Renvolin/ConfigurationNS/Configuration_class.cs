@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using System.Management;
 using System.Security.AccessControl;

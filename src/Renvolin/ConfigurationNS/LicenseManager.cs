@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using File = System.IO.File;
 using System.Windows;
 using Renvolin.Database;
 using Renvolin.Utilities;
@@ -149,8 +150,18 @@ namespace Renvolin.ConfigurationNS
             if (set_as_config_license)
             {
                 Config.gw_license = myLicense;
-                Application.Current.Dispatcher.Invoke(LicenseInfoUpdated);
+                NotifyLicenseInfoUpdated();
             }
+        }
+
+        /// <summary>
+        /// Kept apart from UpdateLicenseFile: it names WPF's Application, which fails at the first call
+        /// of a method naming it where WPF is absent (Mono).
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void NotifyLicenseInfoUpdated()
+        {
+            Application.Current.Dispatcher.Invoke(LicenseInfoUpdated);
         }
 
         private static void W_and_E(StreamWriter f, string text)

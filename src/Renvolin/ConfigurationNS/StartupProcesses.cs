@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using System.Windows;
 
@@ -550,11 +551,11 @@ namespace Renvolin.DataProcessing
         }
 
         /// <summary>
-        /// Invoked on the UI dispatcher because this runs on the worker thread.
+        /// Handed to the UI thread by the message log, because this runs on the worker thread.
         /// </summary>
         private void UpdateETAmessage(string progress)
         {
-            Application.Current.Dispatcher.Invoke(MainWindow.UpdateETAtext, progress);
+            M.UpdateETA(progress);
         }
 
         private void WriteHyperLinksToOutputLog()
@@ -576,7 +577,7 @@ namespace Renvolin.DataProcessing
                             // A file URI prefix turns the full path into a clickable link in the
                             // output log.
                             var mailMergeFileName = @"file:\\\" + Path.GetFullPath(Config.mailMergeWordDocxFilePath);
-                            Application.Current.Dispatcher.Invoke(MainWindow.ShowMessage_asHyperLink, Config.mailMergeWordDocxFilePath, mailMergeFileName);
+                            M.SendHyperLink(Config.mailMergeWordDocxFilePath, mailMergeFileName);
                             M.SendMessage("When opening the file, enable the sql query by clicking 'yes'");
                             M.SendMessage("");
                         }
@@ -597,7 +598,7 @@ namespace Renvolin.DataProcessing
                     M.SendMessage("Mail merge file is at: ");
                     string s1_mailMergeAddress = "https://garterel.com";
 
-                    Application.Current.Dispatcher.Invoke(MainWindow.ShowMessage_asHyperLink, s1_mailMergeAddress, s1_mailMergeAddress);
+                    M.SendHyperLink(s1_mailMergeAddress, s1_mailMergeAddress);
                     M.SendMessage("");
 
                     // Maybe Launch Garterel.com
@@ -612,7 +613,7 @@ namespace Renvolin.DataProcessing
                 M.SendMessage("Output file is:");
                 M.SendMessage("");
                 var exelFileName = @"file:\\\" + Path.GetFullPath(Config.combinedOutputFiles_Excel);
-                Application.Current.Dispatcher.Invoke(MainWindow.ShowMessage_asHyperLink, Config.combinedOutputFiles_Excel, exelFileName);
+                M.SendHyperLink(Config.combinedOutputFiles_Excel, exelFileName);
                 M.SendMessage("");
             }
             else

@@ -19,6 +19,13 @@ namespace Renvolin.DataProcessing
         string unzippedFolderPath;
         List<string> swFilesInFolder;
 
+        internal StudentFolder(string folderPath)
+        {
+            this.folderPath = folderPath;
+            this.userName = Data.AssignmentHelper.ExtractUserName(folderPath);
+            this.isZippedFolder = string.Equals(Path.GetExtension(folderPath), ".zip", StringComparison.OrdinalIgnoreCase);
+        }
+
         internal List<string> GetSOLIDWORKSfilesInFolder()
         {
             // Searches every subdirectory, and caches the list so
@@ -63,5 +70,13 @@ namespace Renvolin.DataProcessing
         internal double NormalizedD1Score;
         internal double ScaledNormalizedScore;
         internal double ScalingFactor;
+
+        /// <summary>
+        /// Zero scores against a rubric item, for a file that could not be compared.
+        /// </summary>
+        internal static D1RubricItemData FillEmpty(long idRubricItem)
+        {
+            return new D1RubricItemData() { RubricItemID = idRubricItem };
+        }
     }
 }

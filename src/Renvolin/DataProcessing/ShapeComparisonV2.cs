@@ -7,6 +7,7 @@ using SolidWorks.Interop.swconst;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using File = System.IO.File;
 using System.Linq;
 using static Renvolin.ConfigurationNS.Config;
 

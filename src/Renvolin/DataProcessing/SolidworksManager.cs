@@ -16,6 +16,9 @@ using static Renvolin.Utilities.M;
 using Renvolin.Utilities;
 using Renvolin.ConfigurationNS;
 using Newtonsoft.Json;
+using Feature = SolidWorks.Interop.sldworks.Feature;
+using Configuration = SolidWorks.Interop.sldworks.Configuration;
+using File = System.IO.File;
 
 namespace Renvolin.DataProcessing
 {

@@ -1100,6 +1100,70 @@ namespace Renvolin.Database
         }
 
         /// <summary>
+        /// Get the number of features of the files in the selected assignment
+        /// </summary>
+        internal static int GetNumberOfFeaturesInSelectedAssignment()
+        {
+            int numberOfFeatures_local = 0;
+            try
+            {
+                numberOfFeatures_local = (from fe in DBcontext1.Features
+                                          join sf in DBcontext1.StudentFiles on fe.File_Id equals sf.File_Id
+                                          join dc in DBcontext1.DataCollections on sf.DataCollection_Id equals dc.IdDataCollection
+                                          where dc.Assignment_Id == CurrentAssignmentID
+                                          select fe).Count();
+            }
+            catch
+            {
+                //do nothing just give it the default
+            }
+            return numberOfFeatures_local;
+        }
+
+        /// <summary>
+        /// Get the number of drawing views of the files in the selected assignment
+        /// </summary>
+        internal static int GetNumberOfDrawingViewsInSelectedAssignment()
+        {
+            int numberOfDrawingViews_local = 0;
+            try
+            {
+                numberOfDrawingViews_local = (from dv in DBcontext1.DrawingViews
+                                              join sf in DBcontext1.StudentFiles on dv.File_Id equals sf.File_Id
+                                              join dc in DBcontext1.DataCollections on sf.DataCollection_Id equals dc.IdDataCollection
+                                              where dc.Assignment_Id == CurrentAssignmentID
+                                              select dv).Count();
+            }
+            catch
+            {
+                //do nothing just give it the default
+            }
+            return numberOfDrawingViews_local;
+        }
+
+        /// <summary>
+        /// Speed of a data collection: its files and features against the time it took.
+        /// </summary>
+        internal static Dictionary<string, string> CalculateDataCollectionSpeedMetrics(TimeSpan elapsed, int dataCollectionID)
+        {
+            var fileIds = (from sf in DBcontext1.StudentFiles
+                           where sf.DataCollection_Id == dataCollectionID
+                           select sf.File_Id).ToList();
+            int numberOfFeatures = (from fe in DBcontext1.Features
+                                    where fileIds.Contains(fe.File_Id)
+                                    select fe).Count();
+            Dictionary<string, string> metrics = new Dictionary<string, string>();
+            metrics.Add("Elapsed time", elapsed.ToString(@"hh\:mm\:ss"));
+            metrics.Add("Files collected", fileIds.Count.ToString());
+            metrics.Add("Features collected", numberOfFeatures.ToString());
+            if (fileIds.Count > 0)
+            {
+                metrics.Add("Seconds per file", (elapsed.TotalSeconds / fileIds.Count).ToString("0.0"));
+            }
+            return metrics;
+        }
+
+        /// <summary>
         /// Determine the number of students who uploaded something to this assignment
         /// </summary>
         /// <returns></returns>

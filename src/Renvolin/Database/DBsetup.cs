@@ -64,7 +64,7 @@ namespace Renvolin.Database
 
             //check if it exits --> if not create it and else downdate it
             
-            if (!File.Exists(pathToDB))
+            if (!System.IO.File.Exists(pathToDB))
             {
                 // A new file is created only when none exists at pathToDB. After creation,
                 // UpdateDBToCurrentVersion still runs, carrying the file from its starting number

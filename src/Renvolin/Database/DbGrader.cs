@@ -59,6 +59,24 @@ namespace Renvolin.Database
         }
 
         /// <summary>
+        /// The shape scores of one student's files of one type against the active rubric items of the
+        /// same type in the selected assignment: each pairing a file and a rubric item can be graded by.
+        /// </summary>
+        internal List<(double? d1AbsError, long idRubricItem, long idStudentFile, long idStudent, long? fileType)> GetCandidateFilesToGrade(long idStudent, int fileType)
+        {
+            return (from d in db.StudentFile_has_RubricItemData
+                    join f in db.FileAndStudentDatas on d.StudentFile_Id equals f.IdStudentFile
+                    join r in db.RubricItemJoinFiles on d.RubricItem_Id equals r.IdRubricItem
+                    where f.IdStudent == idStudent && f.TypeSW == fileType &&
+                    f.Assignment_Id == DBHelper.CurrentAssignmentID &&
+                    r.Assignment_Id == DBHelper.CurrentAssignmentID && r.isActive == (long?)1 && r.TypeSW == fileType
+                    select new { d.D1score, d.RubricItem_Id, f.IdStudentFile, f.IdStudent, f.TypeSW })
+                    .ToList()
+                    .Select(a => (a.D1score, a.RubricItem_Id, a.IdStudentFile, a.IdStudent, a.TypeSW))
+                    .ToList();
+        }
+
+        /// <summary>
         /// Get the FileAnStudentData objcet based off an StudentFile id.
         /// </summary>
         internal FileAndStudentData GetSingleFileStudentData(long idStudentFileForMax)

@@ -1,3 +1,4 @@
+using Renvolin.Data;
 using Renvolin.Database;
 using System;
 using System.Collections.Generic;

@@ -109,7 +109,7 @@ namespace Renvolin.DataProcessing.RubricItems
         {
             
             int doGrade = Convert.ToInt32(typeof(RubricItemJoinFile).GetProperty(RubricItem_DoGradeName, BindingFlags.Instance | BindingFlags.Public).GetValue(ru));
-            var score = Convert.ToDouble(typeof(Renvolin.Database.FilledOutRubricItemScores).GetField(FilledOutRubricItemScores_ScoreName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ff));
+            var score = Convert.ToDouble(typeof(Renvolin.DataProcessing.FilledOutRubricItemScores).GetField(FilledOutRubricItemScores_ScoreName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ff));
 
             if (doGrade == 1)
             {
