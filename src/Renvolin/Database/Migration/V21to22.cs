@@ -7,7 +7,7 @@ namespace Renvolin.Database.Migration
         /// <summary>
         /// SQLite cannot add constraints or defaults to an existing table, so this script rebuilds
         /// RubricItem. It copies the rows aside, drops the table, recreates it with the new
-        /// time-limit columns, then copies the rows back.
+        /// specific-feature 4 and 5 columns, then copies the rows back.
         /// </summary>
         readonly string updateRuCmd = @"
 PRAGMA foreign_keys = 0;
@@ -212,7 +212,10 @@ DrawingNamedViewsUsePartialCredit,
 DrawingNamedViewsPercentOfGrade,
 DrawingViewTypesRequired,
 ConfigurationOptionTypeRU,
-ConfigurationNameToUseRU
+ConfigurationNameToUseRU,
+CheckTimelimit,
+TimelimitPercentOfGrade,
+TimelimitSpanMinutes
 )
 SELECT IdRubricItem,
 DateCreated,
@@ -296,7 +299,10 @@ DrawingNamedViewsUsePartialCredit,
 DrawingNamedViewsPercentOfGrade,
 DrawingViewTypesRequired,
 ConfigurationOptionTypeRU,
-ConfigurationNameToUseRU
+ConfigurationNameToUseRU,
+CheckTimelimit,
+TimelimitPercentOfGrade,
+TimelimitSpanMinutes
 FROM sqlitestudio_temp_table;
 
 DROP TABLE sqlitestudio_temp_table;
