@@ -10,6 +10,7 @@ namespace Microsoft.Office.Interop.Word
     [System.Runtime.InteropServices.Guid("00020968-0000-0000-C000-000000000046")]
     [System.Reflection.DefaultMember("Name")]
     [System.Runtime.InteropServices.TypeIdentifier]
+    [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     public interface Bookmark
     {
         
@@ -42,6 +43,7 @@ namespace Microsoft.Office.Interop.Word
     [System.Runtime.InteropServices.ComImport()]
     [System.Runtime.InteropServices.Guid("00020967-0000-0000-C000-000000000046")]
     [System.Runtime.InteropServices.TypeIdentifier]
+    [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     public interface Bookmarks : System.Collections.IEnumerable
     {
         
@@ -67,6 +69,7 @@ namespace Microsoft.Office.Interop.Word
     [System.Runtime.InteropServices.Guid("0002093C-0000-0000-C000-000000000046")]
     [System.Reflection.DefaultMember("Item")]
     [System.Runtime.InteropServices.TypeIdentifier]
+    [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     public interface Borders : System.Collections.IEnumerable
     {
         
@@ -158,6 +161,7 @@ namespace Microsoft.Office.Interop.Word
     [System.Runtime.InteropServices.Guid("0002094E-0000-0000-C000-000000000046")]
     [System.Reflection.DefaultMember("Range")]
     [System.Runtime.InteropServices.TypeIdentifier]
+    [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     public interface Cell
     {
         
@@ -177,6 +181,7 @@ namespace Microsoft.Office.Interop.Word
     [System.Runtime.InteropServices.ComImport()]
     [System.Runtime.InteropServices.Guid("0002094A-0000-0000-C000-000000000046")]
     [System.Runtime.InteropServices.TypeIdentifier]
+    [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     public interface Cells : System.Collections.IEnumerable
     {
         
@@ -197,6 +202,7 @@ namespace Microsoft.Office.Interop.Word
     [System.Runtime.InteropServices.Guid("0002094B-0000-0000-C000-000000000046")]
     [System.Reflection.DefaultMember("Item")]
     [System.Runtime.InteropServices.TypeIdentifier]
+    [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     public interface Columns : System.Collections.IEnumerable
     {
         
@@ -213,6 +219,7 @@ namespace Microsoft.Office.Interop.Word
     [System.Runtime.InteropServices.Guid("0002096C-0000-0000-C000-000000000046")]
     [System.Reflection.DefaultMember("Item")]
     [System.Runtime.InteropServices.TypeIdentifier]
+    [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     public interface Documents : System.Collections.IEnumerable
     {
         
