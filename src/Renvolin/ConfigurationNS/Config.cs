@@ -35,7 +35,11 @@ namespace Renvolin.ConfigurationNS
 
         public static int newestGWVersionAvailable = -1;
 
-        public static string targetServer = "https://contoso-software.example";
+        /// <summary>
+        /// Base address of the web services (licence, updates, the web site's API): the appSettings
+        /// key targetServer of the program's .config file, else the product's own address.
+        /// </summary>
+        public static string targetServer = System.Configuration.ConfigurationManager.AppSettings["targetServer"] ?? "https://contoso-software.example";
 
         /// <summary>
         /// Unit tests access to test files stored on a non-version controlled
