@@ -4,6 +4,7 @@ using Renvolin.DataProcessing;
 using Renvolin.Database;
 using Renvolin.GoogleAuthentication;
 using Renvolin.Utilities;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -27,6 +28,8 @@ namespace Renvolin.Windows
 
         private void UpdateUIWithConfiguration()
         {
+            // The combo lists the assignment types set up at start.
+            AssignmentTypeComboBox2.ItemsSource = Config.assignmentTypes.Select(t => new Assignment_UI(t.id)).ToList();
             // Selects the combo entry whose AssignmentType matches the stored one; if none
             // matches, the selection is left unchanged.
             foreach (Assignment_UI S in AssignmentTypeComboBox2.Items)
@@ -40,6 +43,7 @@ namespace Renvolin.Windows
             }
             // Enables and greys the extraction fields from Config.UseRegularExpression, not from
             // the checkbox state.
+            UseRegularExpressionCheckBox.IsChecked = Config.UseRegularExpression;
             UpdateEnableStatusOfExtractUserNameOptions();
             RegularExpressionSyntaxTextBox.Text=Config.RegularExpressionSyntax;
             StartIdentifierTextBox.Text = Config.UsernameBeginIdentifier;
@@ -79,6 +83,7 @@ namespace Renvolin.Windows
 
         private void UseRegularExpressionCheckBox_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
+            Config.UseRegularExpression = UseRegularExpressionCheckBox.IsChecked == true;
             // Checked can fire during InitializeComponent before the window is loaded;
             // Window_Loaded applies the same update once loading completes.
             if (IsLoaded)
