@@ -11,6 +11,7 @@ using DataTable = System.Data.DataTable;
 using Renvolin.Utilities;
 using Renvolin.Windows;
 using Renvolin.ConfigurationNS;
+using LicenseManager = Renvolin.ConfigurationNS.LicenseManager;
 using System.IO;
 using System.Windows.Documents;
 using Path = System.IO.Path;
@@ -104,6 +105,8 @@ namespace Renvolin
             DBHelper.SelectedAssignmentIDchange += UpdateSelectionOfRubricAndGrading;
             LicenseManager.LicenseInfoUpdated += License_LicenseInfoUpdated;
             updateBar = UpdateProgressBar;
+            // The message log (M) hands its messages, progress and links to this window.
+            M.Register(ShowMessage, updateBar, UpdateETAtext, ShowMessage_asHyperLink);
             // Runs last, after every status event has a handler, so the first readiness check
             // reaches the UI.
             RunReadynessStatus.CheckAllSystems();

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using Renvolin.Database;
 using System.IO;
+using File = System.IO.File;
 using System.Collections.Generic;
 using Renvolin.ConfigurationNS;
 using System.Linq;
