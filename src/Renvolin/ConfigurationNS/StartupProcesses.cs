@@ -131,7 +131,15 @@ namespace Renvolin.ConfigurationNS {
                 // A settings file run always sets the app to close once the analysis finishes.
                 Config.closeGarterelWhenAnalysisFinished = true;
                 var action = ((string)SettingsJObject["action"]).ToLower();
+                StartAction(action);
+            }
+        }
 
+        /// <summary>
+        /// Starts the settings file's action on the main window. Kept out of Process_Args because it
+        /// names MainWindow, a WPF type: the settings processing above also runs without WPF.
+        /// </summary>
+        private void StartAction(string action) {
                 if(action == "analysis") {
                     // The main window's button handlers are called directly with null sender and
                     // arguments, so MainWindow.main must already exist.
@@ -140,9 +148,6 @@ namespace Renvolin.ConfigurationNS {
                 if(action == "reexport") {
                     MainWindow.main.ReAnalyzeButton_Click(null, null);
                 }
-
-
-            }
         }
 
         private void UpdateRootPathFromOldComputer() {
