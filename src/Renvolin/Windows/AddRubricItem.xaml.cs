@@ -80,6 +80,11 @@ namespace Renvolin.Windows
 
         private void DisableInterferenceCheckInSW2020()
         {
+            // The assembly interference check is not offered when grading for SOLIDWORKS 2020.
+            if (Config.SW_version_target == "2020")
+            {
+                interferenceGroupBox.IsEnabled = false;
+            }
         }
 
         /// <summary>

@@ -68,6 +68,11 @@ namespace Renvolin.Windows
 
         private void Window_KeyDown(object sender, KeyEventArgs e)
         {
+            // Escape closes without taking the list, as OK would.
+            if (e.Key == Key.Escape)
+            {
+                this.Close();
+            }
         }
 
         private void FilesToAnalyzeTextBox_Drop(object sender, DragEventArgs e)
