@@ -58,6 +58,13 @@ namespace SolidWorks.Interop.sldworks
                 if (part["mesh"] != null)
                     part["mesh"] = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), (string)part["mesh"]));
             }
+            // A drawing view names its model by full path, as SolidWorks does; the description gives it
+            // relative to the drawing.
+            foreach (JObject view in description["views"]?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
+            {
+                if (view["model"] != null)
+                    view["model"] = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(path), (string)view["model"]));
+            }
             configurationNames = description["configurations"]?.Select(c => (string)c["name"]).ToArray() ?? new[] { "Default" };
             features = description["features"]?.ToObject<List<FeatureData>>() ?? new List<FeatureData>();
             if (!ShowConfiguration2((string)description["activeConfiguration"] ?? configurationNames[0]))

@@ -96,8 +96,9 @@ namespace Renvolin.DataProcessing
                     // A failed unzip skips the student without advancing progress or the counter,
                     // so the ETA count stays one short per skipped folder.
                     if (genericFolder.unzipError) continue;
+                    List<string> filesInFolder = genericFolder.GetSOLIDWORKSfilesInFolder();
                     M.SendMessage(genericFolder.ReportNumFilesSubmitedByStudentInFolder());
-                    foreach (var filePath in genericFolder.GetSOLIDWORKSfilesInFolder())
+                    foreach (var filePath in filesInFolder)
                     {
                         // A single bad file is reported and skipped so the rest of the student's
                         // files are still collected.

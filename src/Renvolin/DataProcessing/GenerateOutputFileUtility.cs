@@ -407,7 +407,7 @@ namespace Renvolin.DataProcessing
                 // minutes.
                 var mess2 = string.Format("Average Edit Time in Minutes: {0}. Stdev Edit Time in Minutes: {1}: Edit times longer than 30 days were removed.", pData.AverageEditTimeMinutes, pData.EditTimeStDev);
                 var mess3 = string.Format("(Avg) - 2*stdev in Minutes: {0}.", pData.minus2stdev_EditTime_Minutes);
-                if (pData.lessThan2Stdev_idFiles.Count > 0)
+                if (pData.editTime_lessThan2stdev_fileIds.Count > 0)
                 {
                     export.WriteCellMoveRight(mess1);
                     export.MoveDown();
@@ -415,9 +415,7 @@ namespace Renvolin.DataProcessing
                     export.MoveDown();
                     export.WriteCellMoveRight(mess3);
                     export.MoveDown();
-                    // This uses lessThan2Stdev_idFiles, the same list the creation date check
-                    // reads below. If both checks are on, both sections list the same file IDs.
-                    foreach (var item in pData.lessThan2Stdev_idFiles)
+                    foreach (var item in pData.editTime_lessThan2stdev_fileIds)
                     {
                         FindTheFileWriteMoveDown(item, allFiles, export);
                     }

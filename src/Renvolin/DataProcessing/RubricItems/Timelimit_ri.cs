@@ -16,9 +16,9 @@ namespace Renvolin.DataProcessing.RubricItems
 
         public override double GradeFile_IfGrading(FileAndStudentData bestMatchFile, RubricItemJoinFile ru)
         {
-            // TimeSpan.Minutes is only the minutes part (0 to 59), not the total, so 1 h 10 min
-            // reads as 10. TimelimitSpanMinutes must have a value or .Value throws.
-            if (bestMatchFile.EditingTime.Minutes > (int)ru.TimelimitSpanMinutes.Value)
+            // The whole editing time in minutes. TimelimitSpanMinutes must have a value or .Value
+            // throws.
+            if (bestMatchFile.EditingTime.TotalMinutes > (int)ru.TimelimitSpanMinutes.Value)
             { return 0; }
             else
             {
