@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using Renvolin.Database;
 using System.IO;
+using File = System.IO.File;
 using System.Collections.Generic;
 using Renvolin.ConfigurationNS;
 using System.Linq;
@@ -79,6 +80,11 @@ namespace Renvolin.Windows
 
         private void DisableInterferenceCheckInSW2020()
         {
+            // The assembly interference check is not offered when grading for SOLIDWORKS 2020.
+            if (Config.SW_version_target == "2020")
+            {
+                interferenceGroupBox.IsEnabled = false;
+            }
         }
 
         /// <summary>
