@@ -94,7 +94,8 @@ namespace SolidWorksBatchGUI
         //statistical tests
         internal const bool doKolmogorovSmirnovTest = false;
         public static string CheatingAnaysisOutFile { get; set; }
-        public static string targetServer = "https://vendor.example";
+        // The App.config setting targetServer overrides the product's web site.
+        public static string targetServer = System.Configuration.ConfigurationManager.AppSettings["targetServer"] ?? "https://vendor.example";
 
         // Plagiarism/Cheating Testing
         public static bool checkInconsistentSavedByName = false;//case insensitive compare student's email address (up to @) to the savedby name

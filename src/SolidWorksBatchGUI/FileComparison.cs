@@ -9,6 +9,7 @@ using SolidWorksBatchGUI.ERRLogger;
 using SolidWorksBatchGUI.Exporter;
 using SolidWorksBatchGUI.Grading;
 using SolidWorksBatchGUI.SqliteEF;
+using File = System.IO.File;
 
 namespace SolidWorksBatchGUI {
     public class FileComparison {

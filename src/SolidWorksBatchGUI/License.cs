@@ -13,6 +13,7 @@ using System.Threading;
 using System.Management;
 using System.Data.SqlClient;
 using GarterelDatabase;
+using Renvolin.Utilities;
 
 namespace SolidWorksBatchGUI
 {

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.IO;
 using SolidWorks.Interop.sldworks;
 using SolidWorksBatchGUI.SqliteEF;
+using File = System.IO.File;
 using System.IO.Compression;
 using SolidWorksBatchGUI.Forms;
 using SolidWorksBatchGUI;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using System.IO;
 using System.Data.SQLite;
+using Renvolin.Utilities;
 
 
 namespace SolidWorksBatchGUI

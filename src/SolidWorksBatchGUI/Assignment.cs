@@ -3,10 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using SolidWorks.Interop.swconst;
-using Renvolin.Utilities;
-using Renvolin.ConfigurationNS;
 
-namespace Renvolin.Data
+namespace SolidWorksBatchGUI
 {
     public class Assignment
     {
@@ -25,13 +23,14 @@ namespace Renvolin.Data
             string usernameToReturn;
             try
             {
-                if (!Configuration.UseRegularExpression)
-                {
                     fileName = fileName.ToLower() ;
                     int indexOfBeginIdentifier = fileName.Length;
                     int usernameStartIndex = fileName.Length;
                     
-                    string configBeginIdentifier = Configuration.UsernameBeginIdentifier;
+                    // Each separator is tried in turn; the earliest start wins.
+                    foreach (string configBeginIdentifierSeparator in Configuration.beginninguserNameSeperatorArray)
+                    {
+                    string configBeginIdentifier = configBeginIdentifierSeparator;
                     configBeginIdentifier = configBeginIdentifier.ToLower();
                     // If the begin identifier is absent, IndexOf gives -1, so the start becomes
                     // its length minus 1; for an empty identifier the start is 0.
@@ -40,9 +39,13 @@ namespace Renvolin.Data
                     {
                         usernameStartIndex = indexOfBeginIdentifier;
                     }
+                    }
 
                     int usernameEndIndex = fileName.Length;
-                    string configEndIdentifier = Configuration.UsernameEndIdentifier;
+                    // Each separator is tried in turn; the earliest end after the start wins.
+                    foreach (string configEndIdentifierSeparator in Configuration.endinguserNameSeperatorArray)
+                    {
+                    string configEndIdentifier = configEndIdentifierSeparator;
                     configEndIdentifier = configEndIdentifier.ToLower();
                     // The end identifier is searched only after the start, so a matching text
                     // earlier in the name is ignored.
@@ -50,6 +53,7 @@ namespace Renvolin.Data
                     if (indexOfEndIdentifier < usernameEndIndex && indexOfEndIdentifier != -1)
                     {
                         usernameEndIndex = indexOfEndIdentifier;
+                    }
                     }
 
                     // Example: "hw1_jdoe_part" with begin "hw1_" and end "_" gives start 4, end 8
@@ -62,20 +66,6 @@ namespace Renvolin.Data
                         String newString = fileName.Substring(usernameStartIndex, lengthofUsername);
                         usernameToReturn = newString;
                     }
-                }
-                else {//if regular expression 
-
-                    System.Text.RegularExpressions.Match regExMatch = System.Text.RegularExpressions.Regex.Match(fileName, Configuration.RegularExpressionSyntax);
-                    string newFileName = regExMatch.Value;
-                    if(newFileName.Length == 0) {
-                        // With no match the whole name is lowercased, but a matched value keeps
-                        // its original case.
-                        usernameToReturn = fileName.ToLower();
-                    }else
-                    {
-                        usernameToReturn = newFileName;
-                    }
-                }
             }
             catch (Exception e) {
                 usernameToReturn = "";
