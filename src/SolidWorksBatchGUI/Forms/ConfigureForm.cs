@@ -15,7 +15,7 @@ namespace SolidWorksBatchGUI.Forms
     public partial class ConfigureForm : Form
     {
         /// <summary>
-        /// The rubric item columns the user edits; the others hold keys and results.
+        /// The rubric item columns the user edits (the others hold keys and results).
         /// </summary>
         private static readonly List<string> rubricItemColumns = new List<string>()
         {
@@ -32,6 +32,11 @@ namespace SolidWorksBatchGUI.Forms
             comboBox1.DisplayMember = "Name";
             comboBox2.DataSource = Configuration.unitsToUse;
             comboBox2.DisplayMember = "name";
+            dataGridView1.AutoGenerateColumns = false;
+            foreach (string name in rubricItemColumns)
+            {
+                dataGridView1.Columns.Add(new DataGridViewTextBoxColumn() { DataPropertyName = name, HeaderText = name, Name = name });
+            }
         }
 
         /// <summary>
@@ -40,7 +45,10 @@ namespace SolidWorksBatchGUI.Forms
         public void UpdateGUIwithCurrentSettings()
         {
             comboBox1.SelectedItem = Configuration.assignmentTypes.FirstOrDefault(a => a.id == Configuration.selectedAssignmentType);
-            comboBox2.SelectedItem = Configuration.unitsToUse.FirstOrDefault(u => Configuration.usedocumentUnits ? u.id == assigmentUnits_e.documentUnits : u.id == Configuration.selectedUnitsType);
+            // Without document units, mass properties are read in system units (MKS).
+            assigmentUnits_e shownUnits = Configuration.usedocumentUnits ? assigmentUnits_e.documentUnits :
+                Configuration.selectedUnitsType == assigmentUnits_e.documentUnits ? assigmentUnits_e.MKS : Configuration.selectedUnitsType;
+            comboBox2.SelectedItem = Configuration.unitsToUse.FirstOrDefault(u => u.id == shownUnits);
             textBox1.Text = string.Join("", Configuration.beginninguserNameSeperatorArray);
             textBox2.Text = string.Join("", Configuration.endinguserNameSeperatorArray);
             checkBox1.Checked = Configuration.doGradePartsFiles;
@@ -75,10 +83,6 @@ namespace SolidWorksBatchGUI.Forms
             dateTimePicker2.Value = Configuration.AssignmentDueDateForLateCheck;
             numericUpDown1.Value = (decimal)Configuration.LatePenaltyPercentage;
             dataGridView1.DataSource = Configuration.RubricItemsCombined;
-            foreach (DataGridViewColumn column in dataGridView1.Columns)
-            {
-                column.Visible = rubricItemColumns.Contains(column.DataPropertyName);
-            }
         }
 
         /// <summary>

@@ -47,9 +47,9 @@ namespace SolidWorksBatchGUI.Forms
             this.label4.Name = "label4";
             this.label4.Size = new System.Drawing.Size(360, 18);
             // label6
-            this.label6.Location = new System.Drawing.Point(12, 84);
+            this.label6.Location = new System.Drawing.Point(12, 78);
             this.label6.Name = "label6";
-            this.label6.Size = new System.Drawing.Size(100, 18);
+            this.label6.Size = new System.Drawing.Size(100, 30);
             this.label6.Text = "Registration code:";
             // textBox1
             this.textBox1.Location = new System.Drawing.Point(112, 82);

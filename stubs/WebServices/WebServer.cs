@@ -1,0 +1,108 @@
+// Stand-in for the product's web site (https://vendor.example: the update check and the licence
+// server), which cannot be had here. It answers the update check with the newest build number it
+// was started with, and it refuses every licence key: it registers nothing and gives no end date.
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+
+namespace WebServices
+{
+    public class WebServer
+    {
+        /// <summary>
+        /// The answer to a licence request. The programs take only "123" as success.
+        /// </summary>
+        public const string Refusal = "Refused: this stand-in of the licence server registers no key.";
+
+        private readonly HttpListener listener = new HttpListener();
+        private readonly string newestBuildNumber;
+
+        public WebServer(string newestBuildNumber)
+        {
+            this.newestBuildNumber = newestBuildNumber;
+        }
+
+        /// <summary>
+        /// Serves http://localhost:port/ on a background thread until Stop.
+        /// </summary>
+        public void Start(int port)
+        {
+            listener.Prefixes.Add("http://localhost:" + port + "/");
+            listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        public void Stop()
+        {
+            listener.Close();
+        }
+
+        private void Serve()
+        {
+            while (true)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = listener.GetContext();
+                }
+                catch (Exception)
+                {
+                    return; // stopped
+                }
+                using (StreamReader reader = new StreamReader(context.Request.InputStream))
+                {
+                    Console.WriteLine(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + reader.ReadToEnd());
+                }
+                string answer = Answer(context.Request.HttpMethod, context.Request.Url.AbsolutePath);
+                context.Response.StatusCode = answer == null ? 404 : 200;
+                byte[] body = Encoding.UTF8.GetBytes(answer ?? "Not found");
+                context.Response.ContentType = "text/plain; charset=utf-8";
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+        }
+
+        /// <summary>
+        /// The body for a request, or null when the site has no such page.
+        /// </summary>
+        private string Answer(string method, string path)
+        {
+            if (method != "POST")
+            {
+                return null;
+            }
+            switch (path)
+            {
+                case "/index.php/api/checkforupdates/checkversion":
+                    return newestBuildNumber;
+                case "/index.php/api/claimlicense/claim":
+                case "/index.php/api/claimlicense/getlicenseEndddate":
+                    return Refusal;
+                default:
+                    return null;
+            }
+        }
+    }
+
+    internal static class Program
+    {
+        /// <summary>
+        /// WebServices.exe port newestBuildNumber: serves until the process is ended.
+        /// </summary>
+        private static int Main(string[] args)
+        {
+            if (args.Length != 2 || !int.TryParse(args[0], out int port))
+            {
+                Console.WriteLine("Usage: WebServices.exe <port> <newestBuildNumber>");
+                return 1;
+            }
+            new WebServer(args[1]).Start(port);
+            Console.WriteLine("Serving http://localhost:" + port + "/ (newest build " + args[1] + ")");
+            Thread.Sleep(Timeout.Infinite);
+            return 0;
+        }
+    }
+}
