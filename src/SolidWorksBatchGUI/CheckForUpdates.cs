@@ -32,7 +32,7 @@ namespace SolidWorksBatchGUI
             }
             catch (Exception ex)
             {
-                Console.WriteLine(ex.ToString());
+                Console.WriteLine("Update check: " + ex.Message);
                 return "Unable to check for updates";
             }
 
