@@ -14,8 +14,6 @@ namespace Renvolin.Utilities
     {
         private const string programSecret = "Garterel.LicenseFile.V2";
 
-        private static readonly string[] keyCombination = { "Garterel", "License", "KeyCombination" };
-
         /// <summary>
         /// The identifier of this computer, computed once.
         /// </summary>
@@ -31,14 +29,18 @@ namespace Renvolin.Utilities
             return DecryptWithSecret(text, programSecret);
         }
 
+        /// <summary>
+        /// The same encryption as Encrpt: both programs of the product keep one licence file
+        /// (licenseV2.Gw), so each must read what the other wrote.
+        /// </summary>
         public static string EncrptUsingKeyCombination(string text)
         {
-            return EncryptWithSecret(text, string.Join("|", keyCombination));
+            return Encrpt(text);
         }
 
         public static string DecryptUsingKeyCombination(string text)
         {
-            return DecryptWithSecret(text, string.Join("|", keyCombination));
+            return Decrypt(text);
         }
 
         /// <summary>
