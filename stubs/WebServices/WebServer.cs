@@ -1,6 +1,7 @@
 // Stand-in for the product's web site (https://vendor.example: the update check and the licence
 // server), which cannot be had here. It answers the update check with the newest build number it
 // was started with, and it refuses every licence key: it registers nothing and gives no end date.
+// The site's API for Renvolin's web site mail merge is WebSiteAPI.
 using System;
 using System.IO;
 using System.Net;
@@ -18,10 +19,16 @@ namespace WebServices
 
         private readonly HttpListener listener = new HttpListener();
         private readonly string newestBuildNumber;
+        private readonly WebSiteAPI webSiteAPI;
 
-        public WebServer(string newestBuildNumber)
+        /// <summary>
+        /// Uploads to the API are kept in uploadFolder (by default WebServicesUploads in the temporary
+        /// folder).
+        /// </summary>
+        public WebServer(string newestBuildNumber, string uploadFolder = null)
         {
             this.newestBuildNumber = newestBuildNumber;
+            webSiteAPI = new WebSiteAPI(uploadFolder ?? Path.Combine(Path.GetTempPath(), "WebServicesUploads"));
         }
 
         /// <summary>
@@ -52,11 +59,16 @@ namespace WebServices
                 {
                     return; // stopped
                 }
-                using (StreamReader reader = new StreamReader(context.Request.InputStream))
+                byte[] request;
+                using (MemoryStream copy = new MemoryStream())
                 {
-                    Console.WriteLine(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + reader.ReadToEnd());
+                    context.Request.InputStream.CopyTo(copy);
+                    request = copy.ToArray();
                 }
-                string answer = Answer(context.Request.HttpMethod, context.Request.Url.AbsolutePath);
+                bool upload = (context.Request.ContentType ?? "").StartsWith("multipart/");
+                Console.WriteLine(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + (upload ? request.Length + " bytes" : Encoding.UTF8.GetString(request)));
+                string answer = Answer(context.Request.HttpMethod, context.Request.Url.AbsolutePath)
+                    ?? (context.Request.HttpMethod == "POST" ? webSiteAPI.Answer(context.Request.Url.AbsolutePath, context.Request, request) : null);
                 context.Response.StatusCode = answer == null ? 404 : 200;
                 byte[] body = Encoding.UTF8.GetBytes(answer ?? "Not found");
                 context.Response.ContentType = "text/plain; charset=utf-8";
@@ -90,16 +102,16 @@ namespace WebServices
     internal static class Program
     {
         /// <summary>
-        /// WebServices.exe port newestBuildNumber: serves until the process is ended.
+        /// WebServices.exe port newestBuildNumber [uploadFolder]: serves until the process is ended.
         /// </summary>
         private static int Main(string[] args)
         {
-            if (args.Length != 2 || !int.TryParse(args[0], out int port))
+            if (args.Length < 2 || args.Length > 3 || !int.TryParse(args[0], out int port))
             {
-                Console.WriteLine("Usage: WebServices.exe <port> <newestBuildNumber>");
+                Console.WriteLine("Usage: WebServices.exe <port> <newestBuildNumber> [uploadFolder]");
                 return 1;
             }
-            new WebServer(args[1]).Start(port);
+            new WebServer(args[1], args.Length == 3 ? args[2] : null).Start(port);
             Console.WriteLine("Serving http://localhost:" + port + "/ (newest build " + args[1] + ")");
             Thread.Sleep(Timeout.Infinite);
             return 0;
