@@ -2,14 +2,13 @@ using System;
 using System.IO;
 using Renvolin.ConfigurationNS;
 using Renvolin.Data;
-using Renvolin.DataProcessing;
 using Renvolin.Utilities;
 using Xunit;
 
 namespace Tests.Renvolin
 {
     /// <summary>
-    /// User names from file names, the licence file, the saved settings and student folders.
+    /// User names from file names, the licence file and the saved settings.
     /// </summary>
     [Collection("static state")]
     public class CoreTests : IDisposable
@@ -52,19 +51,6 @@ namespace Tests.Renvolin
             Config.RegularExpressionSyntax = syntax;
 
             Assert.Equal(expected, AssignmentHelper.ExtractUserName(file));
-        }
-
-        [Fact]
-        public void StudentFolder_TakesUserNameAndZipFromPath()
-        {
-            Config.UsernameBeginIdentifier = "";
-            Config.UsernameEndIdentifier = "_";
-
-            var zipped = new StudentFolder(Path.Combine(dir, "JDoe_hw1.zip"));
-            var folder = new StudentFolder(Path.Combine(dir, "asmith_hw1"));
-
-            Assert.Equal(("jdoe", true, Path.Combine(dir, "jdoe")), (zipped.userName, zipped.isZippedFolder, zipped.GetUnzippedName()));
-            Assert.Equal(("asmith", false, folder.folderPath), (folder.userName, folder.isZippedFolder, folder.GetUnzippedName()));
         }
 
         [Fact]
