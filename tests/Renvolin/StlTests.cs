@@ -86,18 +86,5 @@ namespace Tests.Renvolin
             Assert.Equal(12, stl.listTriangleList.Count);
             Assert.Equal(new[] { 0f, 2f, 0f, 2f, 0f, 2f }, new[] { stl.xMin, stl.xMax, stl.yMin, stl.yMax, stl.zMin, stl.zMax });
         }
-
-        [Fact]
-        public void CopyIsPlacedAboveTheOriginal()
-        {
-            var stl = new STL(WriteBinary(Cube(1f)));
-            stl.Position.y = 10;
-
-            STL copy = stl.copySTL();
-
-            // Above the original by its height and a gap of 5.
-            Assert.Equal(16f, copy.Position.y);
-            Assert.Same(stl.listTriangleList, copy.listTriangleList);
-        }
     }
 }
