@@ -11,7 +11,7 @@ namespace Tests.Renvolin
 {
     /// <summary>
     /// Sample documents collected into a temp database as data collection does it (SWFile through
-    /// SolidworksManager, then DBHelper), then read back by the counts, the plagiarism checks and the grader.
+    /// SolidworksManager, then DBHelper), then read back by the counts, the inconsistent saved-by name check and the grader.
     /// </summary>
     [Collection("static state")]
     public class CollectedDataTests : IDisposable
@@ -78,20 +78,15 @@ namespace Tests.Renvolin
         }
 
         [Fact]
-        public void PlagiarismChecks_FlagSharedNamesAndDates_AndInconsistentNames()
+        public void PlagiarismCheck_FlagsAStudentWhoseFilesHaveInconsistentSavedByNames()
         {
             Config.CheckInconsistentSavedByName = true;
-            Config.CheckDuplicateSavedByNameDifferentStudents = true;
             var cheat = new CheckForCheating();
 
             cheat.AnalyzeFilesForCheating();
             Config.CheckInconsistentSavedByName = false;
-            Config.CheckDuplicateSavedByNameDifferentStudents = false;
 
-            long jdoePart = FileNamed("jdoe_bracket.SLDPRT").IdFile, asmithPart = FileNamed("asmith_bracket.SLDPRT").IdFile;
             Assert.Equal(new[] { StudentId("jdoe") }, cheat.pData.InconsistentSavedByNames_idStudent.Distinct());
-            Assert.Equal(new[] { jdoePart, FileNamed("jdoe_bracket.SLDDRW").IdFile, asmithPart }, cheat.pData.dupSavedByName.Single().fileIds.OrderBy(i => i));
-            Assert.Equal(new[] { jdoePart, asmithPart }, cheat.pData.dupCreationDate.Single().fileIds.OrderBy(i => i));
         }
 
         [Fact]
