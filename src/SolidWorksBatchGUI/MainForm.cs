@@ -34,6 +34,10 @@ namespace SolidWorksBatchGUI
         /// Set when the user exits or the form closes.
         /// </summary>
         static public bool isExiting = false;
+        /// <summary>
+        /// Set by the command line's auto-run flag (args[2] = 1).
+        /// </summary>
+        private bool autoRun = false;
         internal DbHelperEF dataBaseHelper;
         public FileComparison compare;
         SolidWorksBatchGUI.Forms.SplashScreen splash;
@@ -131,11 +135,9 @@ namespace SolidWorksBatchGUI
 
                 Invoke(updateStatusD, @"Auto Run value = " + solidworks);
 
-                if (solidworks == 1)
-                {
-                    // Nulls are passed because the handler does not use its arguments.
-                    this.startToolStripMenuItem_Click(null, null);
-                }
+                // Start refuses to run while backgroundWorker2 reads the license, so collection
+                // starts when that worker completes.
+                autoRun = solidworks == 1;
 
 
             }
@@ -258,6 +260,7 @@ namespace SolidWorksBatchGUI
                             if (backgroundWorker1.CancellationPending == true)
                             {
                                 SWGrader.CloseSW();
+                                e.Cancel = true;
                                 return;
                             }
 
@@ -381,6 +384,7 @@ namespace SolidWorksBatchGUI
                             if (backgroundWorker1.CancellationPending == true)
                             {
                                 SWGrader.CloseSW();
+                                e.Cancel = true;
                                 return;
                             }
 
@@ -918,6 +922,12 @@ namespace SolidWorksBatchGUI
 
             // The update check starts only after the welcome text, so its message follows it.
             backgroundWorker3.RunWorkerAsync();
+
+            if (autoRun)
+            {
+                // Nulls are passed because the handler does not use its arguments.
+                this.startToolStripMenuItem_Click(null, null);
+            }
         }
 
         private void toolStripMenuItem1_Click(object sender,EventArgs e)
