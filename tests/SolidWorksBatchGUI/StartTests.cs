@@ -50,8 +50,14 @@ namespace Tests.SolidWorksBatchGUI
             db.SelectActiveAssignment(Convert.ToInt32(db.GetListOfAssignmentsAsDataTable().Rows[1]["IdAssignment"]));
             DbHelperEF.UpdateAssignmentName("HW1 renamed");
             Assert.Equal(new[] { "Default Assignment", "HW1 renamed" }, ActiveAssignments(db));
+            Configuration.RubricItemsCombined.Add(new RubricItemJoinFile() { Name = "Part", FilePath = "part.SLDPRT", isActive = 1 });
+            db.UpdateAssignmentInformation();
             DbHelperEF.DeleteAssignment();
-            Assert.Equal(1, DbHelperEF.CurrentAssignmentID);
+            // The main window's combo box then saves the selected assignment: the deleted one's
+            // rubric item stays with it.
+            db.UpdateAssignmentInformation();
+            Assert.Equal((1, 0), (DbHelperEF.CurrentAssignmentID, Configuration.RubricItemsCombined.Count));
+            Assert.Equal(2L, DbHelperEF.DBcontext.RubricItems.AsNoTracking().Single().Assignment_Id);
             Assert.Equal(new[] { "Default Assignment" }, ActiveAssignments(db));
 
             // On the next start the file is kept as it is.

@@ -182,7 +182,9 @@ namespace SolidWorksBatchGUI.SqliteEF
             var a = (from aa in DBcontext.Assignments where aa.IdAssignment == CurrentAssignmentID select aa).First();
             a.isActive = 0;
             DBcontext.SaveChanges();
-            currentAssignmentID = 1;
+            // Selected with its own settings and rubric items, which MainForm's combo box then
+            // saves back to it.
+            new DbHelperEF().SelectActiveAssignment(1);
         }
 
         /// <summary>
