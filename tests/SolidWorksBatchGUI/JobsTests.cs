@@ -411,6 +411,44 @@ namespace Tests.SolidWorksBatchGUI
             }
         }
 
+        [Fact]
+        public void ConfigureSavesTheRubricItemsOnOkAndDropsTheirEditsOnCancel()
+        {
+            DbHelperEF.AddAssignmentWithName("Configured");
+            int id = fx.Select("Configured");
+            var form = fx.Form.configForm;
+            try
+            {
+                foreach (string button in new[] { "buttonOK_Click", "buttonCancel_Click" })
+                {
+                    using (var timer = new System.Windows.Forms.Timer() { Interval = 10 })
+                    {
+                        // In the open form the user edits the rubric items in the grid, adds one, and
+                        // closes the form with the button.
+                        timer.Tick += (s, e) =>
+                        {
+                            timer.Stop();
+                            foreach (RubricItemJoinFile ru in Configuration.RubricItemsCombined)
+                            {
+                                ru.Name += " edited";
+                            }
+                            Configuration.RubricItemsCombined.Add(new RubricItemJoinFile() { Name = button, FilePath = "part.SLDPRT", isActive = 1 });
+                            form.GetType().GetMethod(button, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                        };
+                        timer.Start();
+                        form.UpdateGUIwithCurrentSettings();
+                        form.ShowDialog();
+                    }
+                }
+                Assert.Equal(new[] { "buttonOK_Click" }, Configuration.RubricItemsCombined.Select(r => r.Name));
+                Assert.Equal(new[] { "buttonOK_Click" }, DbHelperEF.DBcontext.RubricItems.AsNoTracking().Where(r => r.Assignment_Id == id).Select(r => r.Name));
+            }
+            finally
+            {
+                fx.Select("HW4");
+            }
+        }
+
         private static Assignment Assignment(int id) => DbHelperEF.DBcontext.Assignments.AsNoTracking().Single(a => a.IdAssignment == id);
     }
 }

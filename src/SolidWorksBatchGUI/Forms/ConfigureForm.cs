@@ -143,6 +143,16 @@ namespace SolidWorksBatchGUI.Forms
             this.Close();
         }
 
+        /// <summary>
+        /// The grid edits the rubric items in place, so however the form closes they are read again
+        /// from the selected assignment: OK has saved them, Cancel and the close box drop them.
+        /// </summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            MainForm.formMain.dataBaseHelper.SelectActiveAssignment(DbHelperEF.CurrentAssignmentID);
+            base.OnFormClosed(e);
+        }
+
         private void buttonBrowseFiles_Click(object sender, EventArgs e)
         {
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
