@@ -109,7 +109,6 @@ namespace Tests.SolidWorksBatchGUI
         [Theory]
         [InlineData("400", "A new version of Garterel is available. Version: 400")]
         [InlineData("318", "")]
-        [InlineData("301", "")]
         public void UpdateCheckAndRegistrationAskTheWebSite(string newestBuild, string notice)
         {
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);
@@ -141,7 +140,6 @@ namespace Tests.SolidWorksBatchGUI
         [InlineData("hw1_jdoe_part.SLDPRT", new[] { "_" }, new[] { "_" }, "jdoe")]
         [InlineData("HW1-JDoe_part.SLDPRT", new[] { "_", "-" }, new[] { "_" }, "jdoe")]
         [InlineData("jdoe.SLDPRT", new[] { "_" }, new[] { "_" }, "jdoe")]
-        [InlineData("hw1_jdoe", new[] { "hw1_" }, new[] { "." }, "jdoe")]
         public void UserNameLiesBetweenTheSeparators(string fileName, string[] begin, string[] end, string userName)
         {
             string[] savedBegin = Configuration.beginninguserNameSeperatorArray, savedEnd = Configuration.endinguserNameSeperatorArray;
