@@ -12,6 +12,7 @@ using ClosedXML.Excel;
 using swbatch::SolidWorksBatchGUI;
 using swbatch::SolidWorksBatchGUI.SqliteEF;
 using Xunit;
+using static Tests.Renvolin.AnalysisTests;
 using assignmentTypes_e = swbatch::Renvolin.Data.assignmentTypes_e;
 using Assignment = swbatch::SolidWorksBatchGUI.SqliteEF.Assignment;
 using File = swbatch::SolidWorksBatchGUI.SqliteEF.File;
@@ -155,12 +156,6 @@ namespace Tests.SolidWorksBatchGUI
             fx = fixture;
         }
 
-        private static string Cell(IXLWorksheet sheet, string user, string header)
-        {
-            IXLCell head = sheet.CellsUsed().First(c => c.GetString() == header);
-            return sheet.RowsUsed().First(r => r.Cell(1).GetString() == user).Cell(head.Address.ColumnNumber).GetString();
-        }
-
         private static List<FileAndStudentData> Files(int assignment) =>
             DbHelperEF.DBcontext.FileAndStudentDatas.AsNoTracking().Where(f => f.Assignment_Id == assignment).OrderBy(f => f.FilePath).ToList();
 
@@ -242,20 +237,10 @@ namespace Tests.SolidWorksBatchGUI
             using (var workbook = new XLWorkbook(fx.Workbook))
             {
                 var sheet = workbook.Worksheet("Plagiarism Analysis");
-                List<string> Flagged(string heading)
-                {
-                    int row = sheet.CellsUsed().First(c => c.GetString().StartsWith(heading)).Address.RowNumber + 1;
-                    var flagged = new List<string>();
-                    for (; !sheet.Row(row).IsEmpty(); row++)
-                    {
-                        flagged.Add(sheet.Row(row).Cell(6).GetString());
-                    }
-                    return flagged;
-                }
-                Assert.Equal(new[] { "hw4_carol_bracket.SLDDRW", "hw4_carol_x_bracket.SLDPRT" }, Flagged("Students whose files were saved by different names").OrderBy(f => f));
-                Assert.Equal(new[] { "hw4_alice_bracket.SLDDRW", "hw4_alice_bracket.SLDPRT", "hw4_bob_bracket.SLDPRT" }, Flagged("Files saved by the same name for different students").OrderBy(f => f));
-                Assert.Equal(new[] { "hw4_alice_bracket.SLDPRT", "hw4_carol_x_bracket.SLDPRT" }, Flagged("Files with the same creation date for different students").OrderBy(f => f));
-                Assert.Equal(new[] { "hw4_alice_bracket.SLDPRT", "hw4_carol_x_bracket.SLDPRT" }, Flagged("Files created before").OrderBy(f => f));
+                Assert.Equal(new[] { "hw4_carol_bracket.SLDDRW", "hw4_carol_x_bracket.SLDPRT" }, Flagged(sheet, "Students whose files were saved by different names").OrderBy(f => f));
+                Assert.Equal(new[] { "hw4_alice_bracket.SLDDRW", "hw4_alice_bracket.SLDPRT", "hw4_bob_bracket.SLDPRT" }, Flagged(sheet, "Files saved by the same name for different students").OrderBy(f => f));
+                Assert.Equal(new[] { "hw4_alice_bracket.SLDPRT", "hw4_carol_x_bracket.SLDPRT" }, Flagged(sheet, "Files with the same creation date for different students").OrderBy(f => f));
+                Assert.Equal(new[] { "hw4_alice_bracket.SLDPRT", "hw4_carol_x_bracket.SLDPRT" }, Flagged(sheet, "Files created before").OrderBy(f => f));
             }
         }
 
