@@ -415,8 +415,8 @@ namespace Renvolin
             Analysis analysis = new Analysis();
 
             // The worker is passed in so the collection can report progress and check
-            // CancellationPending.
-            analysis.PerformDataCollection(workerThread);
+            // CancellationPending; a collection ended by Stop ends the job as cancelled.
+            e.Cancel = analysis.PerformDataCollection(workerThread);
 
 
         }
@@ -539,8 +539,8 @@ namespace Renvolin
         {
             M.SendMessage("Stop current job requested.");
             M.SendMessage("Job will stop at next available end point");
-            // Only sets CancellationPending; the job stops when the analysis code checks it, and
-            // Cancelled may still be false afterward.
+            // Only sets CancellationPending; the job stops when the analysis code checks it, and a
+            // stopped data collection then ends as cancelled.
             workerThread.CancelAsync();
         }
 

@@ -1,11 +1,15 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.Threading;
 using Renvolin.ConfigurationNS;
 using Renvolin.Database;
+using Renvolin.DataProcessing;
 using Xunit;
+using LicenseManager = Renvolin.ConfigurationNS.LicenseManager;
 
 namespace Tests.Renvolin
 {
@@ -16,6 +20,7 @@ namespace Tests.Renvolin
     public class CommandLineTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "cli_" + Guid.NewGuid().ToString("N"));
+        private readonly string programData = Config.programDataFolderPath;
 
         public CommandLineTests()
         {
@@ -31,14 +36,29 @@ namespace Tests.Renvolin
             Config.UpdateRootPath -= IgnoreRootPath;
             Config.RubricItemsCombined.Clear();
             Config.closeGarterelWhenAnalysisFinished = false;
+            Config.programDataFolderPath = programData;
+            Config.gw_license = new LicenseV2();
             Config.UsernameBeginIdentifier = "_";
             Directory.Delete(dir, true);
         }
 
         private static void IgnoreRootPath(object sender, StringArgs e) { }
 
+        private static object ProcessArgs(object startup, string settings) =>
+            typeof(StartupProcesses).GetMethod("Process_Args", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(startup, new object[] { new[] { "Renvolin.exe", settings } });
+
+        /// <summary>
+        /// The UI thread's queue: a worker's completion waits here until the test runs it, as the
+        /// window's message loop would after the startup.
+        /// </summary>
+        private sealed class UIQueue : SynchronizationContext
+        {
+            internal readonly BlockingCollection<Action> Posted = new BlockingCollection<Action>();
+            public override void Post(SendOrPostCallback d, object state) => Posted.Add(() => d(state));
+        }
+
         [Fact]
-        public void SettingsFile_MakesAssignmentRubricItemStudentsAndSettings_ThenStartsItsAction()
+        public void SettingsFile_MakesAssignmentRubricItemStudentsAndSettings()
         {
             string settings = Path.Combine(dir, "settings.json");
             System.IO.File.WriteAllText(settings, @"{
@@ -48,19 +68,51 @@ namespace Tests.Renvolin
   ""Configuration"": { ""RootPath"": ""C:\\Users\\devuser\\source\\repos\\GarterelTests\\lab3"", ""UsernameBeginIdentifier"": ""lab3_"" },
   ""action"": ""Analysis""
 }");
-            object startup = FormatterServices.GetUninitializedObject(typeof(StartupProcesses));
-            MethodInfo processArgs = typeof(StartupProcesses).GetMethod("Process_Args", BindingFlags.NonPublic | BindingFlags.Instance);
+            ProcessArgs(FormatterServices.GetUninitializedObject(typeof(StartupProcesses)), settings);
 
-            Exception e = Record.Exception(() => processArgs.Invoke(startup, new object[] { new[] { "Renvolin.exe", settings } }));
-
-            // The action is the last step: it starts the job on MainWindow, whose WPF assembly Mono
-            // does not have, so reaching it shows here as that failure.
-            Assert.Contains("PresentationFramework", e?.InnerException?.Message);
             Assert.Equal("Lab 3", DBHelper.currentAssignmentName);
             RubricItemJoinFile item = Config.RubricItemsCombined.Single();
             Assert.Equal(("Gear", (long)DBHelper.CurrentAssignmentID, @"C:\Users\devuser\git\renvolin_tests\gear.SLDPRT"), (item.Name, item.Assignment_Id, item.FilePath));
             Assert.Equal("Ada", DBHelper.GetStudentDataUsingExtractedUserName("alovelace").FirstName);
             Assert.Equal((@"C:\Users\devuser\git\renvolin_tests\lab3", "lab3_", true), (Config.RootPath, Config.UsernameBeginIdentifier, Config.closeGarterelWhenAnalysisFinished));
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void SettingsFileAnalysis_StartsOnceTheLicenceIsRead_AndAnExpiredLicenceRefusesIt(bool expired)
+        {
+            Config.programDataFolderPath = dir;
+            if (expired)
+            {
+                // The program's own trial, past its end date.
+                LicenseManager.ProcessLicenseInformationOnStartUp();
+                Config.gw_license.Set_EndDate_For_Trial_Version(DateTime.Today.AddDays(-1));
+                LicenseManager.UpdateLicenseFile(Config.gw_license);
+            }
+            Config.gw_license = new LicenseV2();
+            string settings = Path.Combine(dir, "settings.json");
+            System.IO.File.WriteAllText(settings, @"{ ""Assignment"": { ""Mode"": ""New"", ""Name"": ""Lab 4"" }, ""Configuration"": { }, ""action"": ""Analysis"" }");
+            object startup = FormatterServices.GetUninitializedObject(typeof(StartupProcesses));
+            SynchronizationContext previous = SynchronizationContext.Current;
+            var ui = new UIQueue();
+            SynchronizationContext.SetSynchronizationContext(ui);
+            try
+            {
+                // The startup's order: the licence worker starts, then the settings file is read.
+                typeof(StartupProcesses).GetMethod("CheckLicense_CheckForUpdates_onNewWorkerThread", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(startup, null);
+                ProcessArgs(startup, settings);
+                Assert.True(ui.Posted.TryTake(out Action licenceRead, TimeSpan.FromMinutes(2)));
+
+                // The action starts the job on MainWindow, whose WPF assembly Mono does not have, so
+                // reaching it shows here as that failure; the job first checks the licence now read.
+                Assert.Contains("PresentationFramework", Record.Exception(licenceRead)?.Message);
+                Assert.Equal(expired, new Analysis().CheckLicenseBeforeDataCollectionStarts());
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
         }
     }
 }

@@ -19,6 +19,10 @@ namespace Renvolin.ConfigurationNS {
     /// </summary>
     public class StartupProcesses : IDisposable {
         BackgroundWorker backgroundWorkerCheckLicenseAndUpdates;
+        /// <summary>
+        /// The settings file's action, started once the licence worker has read the licence.
+        /// </summary>
+        string commandLineAction;
 
         public StartupProcesses() {
 
@@ -45,8 +49,8 @@ namespace Renvolin.ConfigurationNS {
             // from the file replace those from the database.
             PersistentData.Read_saveable_configurations_from_file();
 
-            // Command line parsing comes last because it may start an analysis that needs
-            // everything above already set up.
+            // Command line parsing comes last because its action (started when the licence has
+            // been read) needs everything above already set up.
             ParseCommandLineArgs();
 
         }
@@ -130,8 +134,7 @@ namespace Renvolin.ConfigurationNS {
                 UpdateRootPathFromOldComputer();
                 // A settings file run always sets the app to close once the analysis finishes.
                 Config.closeGarterelWhenAnalysisFinished = true;
-                var action = ((string)SettingsJObject["action"]).ToLower();
-                StartAction(action);
+                commandLineAction = ((string)SettingsJObject["action"]).ToLower();
             }
         }
 
@@ -255,6 +258,10 @@ namespace Renvolin.ConfigurationNS {
         /// </summary>
         private void BackgroundWorkerCheckLicenseAndUpdates_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
             M.SendMessage(Config.gw_license.Status_Long());
+            // Until now Config.gw_license is the empty licence, which the analysis refuses.
+            if(commandLineAction != null) {
+                StartAction(commandLineAction);
+            }
         }
 
         private void BackgroundWorkerCheckLicenseAndUpdates_DoWork(object sender, DoWorkEventArgs e) {

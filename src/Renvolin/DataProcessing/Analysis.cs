@@ -20,14 +20,15 @@ namespace Renvolin.DataProcessing
 
         /// <summary>
         /// Runs the whole collection on the worker thread; returns before touching SOLIDWORKS when
-        /// the license check reports expired.
+        /// the license check reports expired. Returns true when Stop (the worker's cancellation)
+        /// ended it.
         /// </summary>
-        internal void PerformDataCollection(BackgroundWorker workerThread)
+        internal bool PerformDataCollection(BackgroundWorker workerThread)
         {
             #region Start Up
 
             if (CheckLicenseBeforeDataCollectionStarts())
-                return;
+                return false;
 
             ShowAnalysisStartMessages(workerThread);
 
@@ -71,6 +72,7 @@ namespace Renvolin.DataProcessing
 
                 #endregion Clean Up
             }
+            return workerThread.CancellationPending;
         }
 
         #region Data Collection Sub Functions
