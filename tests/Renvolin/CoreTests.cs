@@ -2,13 +2,15 @@ using System;
 using System.IO;
 using Renvolin.ConfigurationNS;
 using Renvolin.Data;
+using Renvolin.Database;
 using Renvolin.Utilities;
 using Xunit;
 
 namespace Tests.Renvolin
 {
     /// <summary>
-    /// User names from file names, the licence file and the saved settings.
+    /// User names from file names, the licence file and its status text, the saved settings and the
+    /// JSON files that the hidden log actions write to the desktop folder.
     /// </summary>
     [Collection("static state")]
     public class CoreTests : IDisposable
@@ -23,11 +25,14 @@ namespace Tests.Renvolin
             Config.pathToDB = Path.Combine(dir, "none.sqlite");
             Config.UseRegularExpression = false;
             Config.UpdateRootPath += IgnoreRootPath;
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", dir);
         }
 
         public void Dispose()
         {
             Config.UpdateRootPath -= IgnoreRootPath;
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", null);
+            Config.RubricItemsCombined.Clear();
             Config.UsernameBeginIdentifier = "_";
             Config.UsernameEndIdentifier = "_";
             Config.UseRegularExpression = false;
@@ -68,6 +73,26 @@ namespace Tests.Renvolin
             Assert.Equal(DateTime.Now.AddDays(30).Date, Config.gw_license.EndDate);
             Assert.True(Config.gw_license.IsTrial && !Config.gw_license.Expired && !Config.gw_license.Errors);
             Assert.DoesNotContain("trial", System.IO.File.ReadAllText(licensePath));
+        }
+
+        [Fact]
+        public void StatusLong_GivesTheTrialEndDate()
+        {
+            Config.gw_license = new LicenseV2("trial", "12/31/2099");
+
+            Assert.Contains("Trial License end date is  12/31/2099", Config.gw_license.Status_Long());
+        }
+
+        [Fact]
+        public void WriteJson_WritesToTheDesktopFolder()
+        {
+            Config.RubricItemsCombined.Add(new RubricItemJoinFile { Name = "Bracket" });
+
+            Config.WriteJsonConfigToDeskTop();
+            RubricItemJoinFile.WriteJsonConfigToDeskTop();
+
+            Assert.True(System.IO.File.Exists(Path.Combine(dir, "jsonConfig.json")));
+            Assert.Equal("Bracket", RubricItemJoinFile.DeserializeObject(System.IO.File.ReadAllText(Path.Combine(dir, "Bracket_gw.json"))).Name);
         }
 
         [Fact]

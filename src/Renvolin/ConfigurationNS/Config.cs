@@ -773,7 +773,7 @@ namespace Renvolin.ConfigurationNS
 
             var data = JsonConvert.SerializeObject(Config.config, jsonSettings);
 
-            File.WriteAllText(@"C:\Users\user\Desktop\jsonConfig.json", data);
+            File.WriteAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "jsonConfig.json"), data);
         }
 
         internal static void DeserializeConfig(string text)

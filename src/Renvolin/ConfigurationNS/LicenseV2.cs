@@ -86,7 +86,7 @@ namespace Renvolin.ConfigurationNS
             }
             else
             {
-                sb.AppendLine(IsTrial ? "Trial " : "Full  Version of Garterel. License end date is  " +  
+                sb.AppendLine((IsTrial ? "Trial " : "Full  Version of Garterel. ") + "License end date is  " +
                     Config.gw_license.GetEndDate_String());
             }
             sb.AppendLine(Config.line);

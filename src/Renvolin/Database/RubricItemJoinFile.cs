@@ -180,9 +180,9 @@ namespace Renvolin.Database
                 // write to the same path and the later one overwrites the earlier. A null name
                 // gives a file named "_gw.json".
                 var name = rj.Name;
-                // Fixed desktop folder; if it does not exist, WriteAllText throws and the
+                // The user's desktop folder; if it does not exist, WriteAllText throws and the
                 // remaining items are not written.
-                var path = $@"C:\Users\grader\Desktop\{name}_gw.json";
+                var path = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), $"{name}_gw.json");
                 var json = SerializeObject(rj);
                 // WriteAllText replaces any existing file at the path.
                 System.IO.File.WriteAllText(path, json);

@@ -41,7 +41,7 @@ namespace Renvolin.Windows
             {
                 // The snapshot is taken before the live item is bound, so it keeps the values as
                 // they were when the dialog opened. Edits go straight into the shared list item
-                // through the bindings, even if the dialog is then cancelled.
+                // through the bindings; closing without Save puts the snapshot back (OnClosed).
                 oldVersion = Config.RubricItemsCombined.ElementAt(i).Clone();
                 r = Config.RubricItemsCombined.ElementAt(i);
             }
@@ -251,6 +251,18 @@ namespace Renvolin.Windows
             Close();
         }
 
+        protected override void OnClosed(EventArgs e)
+        {
+            // Cancel, Escape and the close box leave oldVersion set: the item goes back as it was,
+            // and the edited one is let go by the database context so the next save skips it.
+            if (oldVersion != null)
+            {
+                DBHelper.DBcontext1.Entry(r).State = System.Data.Entity.EntityState.Detached;
+                Config.RubricItemsCombined[ListPositionInRubricItemJoinFile] = oldVersion;
+            }
+            base.OnClosed(e);
+        }
+
         private void Savebutton_Click(object sender, RoutedEventArgs e)
         {
 
@@ -290,6 +302,7 @@ namespace Renvolin.Windows
                 // changed it, so this store writes the same object back. The index must still be
                 // valid in Config.RubricItemsCombined.
                 Config.RubricItemsCombined[ListPositionInRubricItemJoinFile] = itemZ;
+                oldVersion = null; // saved: the edits stay
             }
             else // we are adding a new rubric item - so add it to the collection
             {
@@ -355,11 +368,21 @@ namespace Renvolin.Windows
             ShapeScoreCheckBox_Checked(null, null);
             CompareCOMcheckbox_Checked(null, null);
             FullyDefinedSketchesCheckBox_Checked(null, null);
-
-            // Placed after the other checkbox handlers and before the final recalculation, so
-            // every IsEnabled flag is set before the sum is taken.
             AssemblyInterference_CheckBox_checked(null, null);
+            UnitsCheck_CheckBox_checked(null, null);
+            SolidBodyCount_CheckBox_checked(null, null);
+            RequiredFeature1_CheckBox_checked(null, null);
+            RequiredFeature2_CheckBox_checked(null, null);
+            RequiredFeature3_CheckBox_checked(null, null);
+            RequiredFeature4_CheckBox_checked(null, null);
+            RequiredFeature5_CheckBox_checked(null, null);
+            FeatureCount_CheckBox_checked(null, null);
+            NumDrwAnnotations_CheckBox_checked(null, null);
+            DrawingOrientation_CheckBox_checked(null, null);
+            TimeLimit_CheckBox_checked(null, null);
 
+            // Every checkbox handler runs before the final recalculation, so every IsEnabled flag
+            // is set before the sum is taken.
             RecalculateTotalPercentage(null, null);
         }
 
@@ -413,9 +436,8 @@ namespace Renvolin.Windows
             TotalPercentageLabel.Text = "Total Percentage = " + sum;
 
 
-            // Only an exact 100 shows in the normal colour. Any other total, such as 103 from the
-            // default Volume 10 + Material 10 + Shape 75 + Sketches 5 + Units 5 + Bodies 3, is
-            // only highlighted, and saving is still allowed.
+            // Only an exact 100 shows in the normal colour. Any other total is only highlighted,
+            // and saving is still allowed.
             if (sum == 100)
             {
                 TotalPercentageWholeLabel.Foreground = GWStyleBrushes.black;

@@ -55,9 +55,7 @@ namespace Renvolin.Windows
         {
             if (e.Key == System.Windows.Input.Key.Escape)
             {
-                // Escape closes without setting cancelClicked, so callers see false with an empty
-                // name.
-                this.Close();
+                CancelButton_Click(null, null);
             }
         }
     }

@@ -371,8 +371,9 @@ namespace Renvolin.Windows
                     {
                         string filePath = saveDialog.FileName;
                         // Pending edits are written first so the exported items match the
-                        // database.
+                        // database. The write replaces the list, so the grid is rebound to it.
                         DBHelper.UpdateOrAddRubricItemJoinFiles();
+                        this.FillRubricGrid();
                         List<RubricItemJoinFile> currentItems = Config.RubricItemsCombined.ToList();
                         List<RubricItemJoinFile> exportItems = new List<RubricItemJoinFile>();
                         foreach (RubricItemJoinFile item in currentItems)
