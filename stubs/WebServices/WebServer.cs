@@ -1,7 +1,8 @@
 // Stand-in for the product's web site (https://vendor.example: the update check and the licence
 // server), which cannot be had here. It answers the update check with the newest build number it
 // was started with, and it refuses every licence key: it registers nothing and gives no end date.
-// The site's API for Renvolin's web site mail merge is WebSiteAPI.
+// The site's API for Renvolin's web site mail merge is WebSiteAPI; it also serves the stand-in of
+// Google's sign-in, GoogleSignIn.
 using System;
 using System.IO;
 using System.Net;
@@ -20,15 +21,17 @@ namespace WebServices
         private readonly HttpListener listener = new HttpListener();
         private readonly string newestBuildNumber;
         private readonly WebSiteAPI webSiteAPI;
+        private readonly GoogleSignIn signIn;
 
         /// <summary>
         /// Uploads to the API are kept in uploadFolder (by default WebServicesUploads in the temporary
-        /// folder).
+        /// folder); the sign-in signs in the user named by email, givenName and familyName.
         /// </summary>
-        public WebServer(string newestBuildNumber, string uploadFolder = null)
+        public WebServer(string newestBuildNumber, string uploadFolder = null, string email = "pat.lee@example.com", string givenName = "Pat", string familyName = "Lee")
         {
             this.newestBuildNumber = newestBuildNumber;
-            webSiteAPI = new WebSiteAPI(uploadFolder ?? Path.Combine(Path.GetTempPath(), "WebServicesUploads"));
+            signIn = new GoogleSignIn(email, givenName, familyName);
+            webSiteAPI = new WebSiteAPI(uploadFolder ?? Path.Combine(Path.GetTempPath(), "WebServicesUploads"), signIn);
         }
 
         /// <summary>
@@ -67,11 +70,15 @@ namespace WebServices
                 }
                 bool upload = (context.Request.ContentType ?? "").StartsWith("multipart/");
                 Console.WriteLine(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + (upload ? request.Length + " bytes" : Encoding.UTF8.GetString(request)));
-                string answer = Answer(context.Request.HttpMethod, context.Request.Url.AbsolutePath)
-                    ?? (context.Request.HttpMethod == "POST" ? webSiteAPI.Answer(context.Request.Url.AbsolutePath, context.Request, request) : null);
-                context.Response.StatusCode = answer == null ? 404 : 200;
-                byte[] body = Encoding.UTF8.GetBytes(answer ?? "Not found");
                 context.Response.ContentType = "text/plain; charset=utf-8";
+                string answer = Answer(context.Request.HttpMethod, context.Request.Url.AbsolutePath)
+                    ?? (context.Request.HttpMethod == "POST" ? webSiteAPI.Answer(context.Request.Url.AbsolutePath, context.Request, request) : null)
+                    ?? signIn.Answer(context.Request, request, context.Response);
+                if (answer == null)
+                {
+                    context.Response.StatusCode = 404;
+                }
+                byte[] body = Encoding.UTF8.GetBytes(answer ?? "Not found");
                 context.Response.OutputStream.Write(body, 0, body.Length);
                 context.Response.Close();
             }
@@ -102,16 +109,18 @@ namespace WebServices
     internal static class Program
     {
         /// <summary>
-        /// WebServices.exe port newestBuildNumber [uploadFolder]: serves until the process is ended.
+        /// WebServices.exe port newestBuildNumber [uploadFolder [email givenName familyName]]: serves
+        /// until the process is ended. The sign-in's user is pat.lee@example.com, Pat Lee, unless given.
         /// </summary>
         private static int Main(string[] args)
         {
-            if (args.Length < 2 || args.Length > 3 || !int.TryParse(args[0], out int port))
+            if ((args.Length != 2 && args.Length != 3 && args.Length != 6) || !int.TryParse(args[0], out int port))
             {
-                Console.WriteLine("Usage: WebServices.exe <port> <newestBuildNumber> [uploadFolder]");
+                Console.WriteLine("Usage: WebServices.exe <port> <newestBuildNumber> [uploadFolder [email givenName familyName]]");
                 return 1;
             }
-            new WebServer(args[1], args.Length == 3 ? args[2] : null).Start(port);
+            WebServer server = args.Length == 6 ? new WebServer(args[1], args[2], args[3], args[4], args[5]) : new WebServer(args[1], args.Length == 3 ? args[2] : null);
+            server.Start(port);
             Console.WriteLine("Serving http://localhost:" + port + "/ (newest build " + args[1] + ")");
             Thread.Sleep(Timeout.Infinite);
             return 0;

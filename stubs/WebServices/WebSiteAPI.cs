@@ -1,7 +1,7 @@
 // Stand-in for the product web site's API that Renvolin's web site mail merge calls, which cannot
 // be had here: an API token for a Google sign-in, a test of that token, and the upload of the grades
-// workbook. It cannot check a Google id token: any non-empty one gets a new API token. Tokens it did
-// not give out are refused, and an upload is kept in the upload folder under the id it answers.
+// workbook. An id token that the sign-in stand-in (GoogleSignIn) gave out gets a new API token. Tokens
+// it did not give out are refused, and an upload is kept in the upload folder under the id it answers.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,11 +15,13 @@ namespace WebServices
     {
         private readonly HashSet<string> tokens = new HashSet<string>();
         private readonly string uploadFolder;
+        private readonly GoogleSignIn signIn;
         private int lastFileId;
 
-        public WebSiteAPI(string uploadFolder)
+        public WebSiteAPI(string uploadFolder, GoogleSignIn signIn)
         {
             this.uploadFolder = uploadFolder;
+            this.signIn = signIn;
         }
 
         /// <summary>
@@ -32,7 +34,7 @@ namespace WebServices
             {
                 case "/index.php/api/googlelogin/gettoken":
                     string idToken = FormValue(Encoding.UTF8.GetString(body), "id_token");
-                    if (string.IsNullOrEmpty(idToken))
+                    if (!signIn.GaveIdToken(idToken))
                     {
                         return "";
                     }
@@ -73,7 +75,7 @@ namespace WebServices
             }
         }
 
-        private static string FormValue(string form, string name)
+        internal static string FormValue(string form, string name)
         {
             foreach (string pair in form.Split('&'))
             {

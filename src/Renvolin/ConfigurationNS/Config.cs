@@ -43,6 +43,12 @@ namespace Renvolin.ConfigurationNS
         public static string targetServer = System.Configuration.ConfigurationManager.AppSettings["targetServer"] ?? "https://contoso-software.example";
 
         /// <summary>
+        /// Address of the signed-in Google user's profile (email, names): the appSettings key
+        /// googleUserInfoAddress of the program's .config file, else Google's own address.
+        /// </summary>
+        public static string googleUserInfoAddress = System.Configuration.ConfigurationManager.AppSettings["googleUserInfoAddress"] ?? "https://openidconnect.googleapis.com/v1/userinfo";
+
+        /// <summary>
         /// Unit tests access to test files stored on a non-version controlled
         /// github repo
         /// </summary>

@@ -17,13 +17,14 @@ namespace Renvolin.GoogleAuthentication
     /// Signs in with a Google account (OAuth for an installed program: the browser asks the user,
     /// then a local page receives the code), reads the user's profile, then gets the web site's
     /// API token with the Google id token. The results go to Config. The program's Google client
-    /// comes from client_secret.json beside the program; the tokens are kept in the app's data
-    /// folder, so a later silent start signs in again without the browser.
+    /// comes from client_secret.json beside the program, with the sign-in page and token addresses
+    /// (auth_uri, token_uri of its installed section; Google's when absent); the profile address is
+    /// Config.googleUserInfoAddress. The tokens are kept in the app's data folder, so a later silent
+    /// start signs in again without the browser.
     /// </summary>
     public class GoogleAndGWDotComAuthenication
     {
         private const string clientSecretsFileName = "client_secret.json";
-        private const string userInfoAddress = "https://openidconnect.googleapis.com/v1/userinfo";
         private const string user = "user";
         private static readonly string[] scopes = { "openid", "email", "profile" };
 
@@ -52,7 +53,9 @@ namespace Renvolin.GoogleAuthentication
                 {
                     return;
                 }
-                using (GoogleAuthorizationCodeFlow flow = new GoogleAuthorizationCodeFlow(new GoogleAuthorizationCodeFlow.Initializer
+                JToken installed = JObject.Parse(System.IO.File.ReadAllText(secretsPath))["installed"];
+                using (GoogleAuthorizationCodeFlow flow = new GoogleAuthorizationCodeFlow(new FlowInitializer(
+                    (string)installed?["auth_uri"] ?? GoogleAuthConsts.OidcAuthorizationUrl, (string)installed?["token_uri"] ?? GoogleAuthConsts.OidcTokenUrl)
                 {
                     ClientSecrets = GoogleClientSecrets.FromFile(secretsPath).Secrets,
                     Scopes = scopes,
@@ -86,7 +89,7 @@ namespace Renvolin.GoogleAuthentication
         }
 
         /// <summary>
-        /// Opens the browser at Google's sign-in page and waits for the code on a local page.
+        /// Opens the browser at the sign-in page and waits for the code on a local page.
         /// </summary>
         private static TokenResponse SignInWithBrowser(GoogleAuthorizationCodeFlow flow)
         {
@@ -106,9 +109,21 @@ namespace Renvolin.GoogleAuthentication
             using (WebClient client = new WebClient())
             {
                 client.Headers[HttpRequestHeader.Authorization] = "Bearer " + Config.google_access_token;
-                Config.user_info_google = JObject.Parse(client.DownloadString(userInfoAddress));
+                Config.user_info_google = JObject.Parse(client.DownloadString(Config.googleUserInfoAddress));
             }
             Config.google_email_address = (string)Config.user_info_google["email"];
+        }
+
+        /// <summary>
+        /// Google's flow settings with the given sign-in page and token addresses (Google.Apis.Auth
+        /// lets only subclasses give them).
+        /// </summary>
+        private class FlowInitializer : GoogleAuthorizationCodeFlow.Initializer
+        {
+            public FlowInitializer(string authorizationServerUrl, string tokenServerUrl)
+                : base(authorizationServerUrl, tokenServerUrl, GoogleAuthConsts.RevokeTokenUrl)
+            {
+            }
         }
 
         private static string TokenFolder()
