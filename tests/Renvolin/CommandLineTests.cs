@@ -26,14 +26,15 @@ namespace Tests.Renvolin
         {
             Directory.CreateDirectory(dir);
             Config.appDataFolderPath = dir;
-            Config.UpdateRootPath += IgnoreRootPath;
+            // As the startup sets the desktop folder before it reads the settings file; no handler
+            // is subscribed to the root path's update event here.
+            Config.RootPath = dir;
             DBsetup.PrepareDBforUse_startUp(false, Path.Combine(dir, "GarterelDB.sqlite"));
         }
 
         public void Dispose()
         {
             DBHelper.CloseConnectionDB(DBHelper.DBcontext1);
-            Config.UpdateRootPath -= IgnoreRootPath;
             Config.RubricItemsCombined.Clear();
             Config.closeGarterelWhenAnalysisFinished = false;
             Config.programDataFolderPath = programData;
@@ -41,8 +42,6 @@ namespace Tests.Renvolin
             Config.UsernameBeginIdentifier = "_";
             Directory.Delete(dir, true);
         }
-
-        private static void IgnoreRootPath(object sender, StringArgs e) { }
 
         private static object ProcessArgs(object startup, string settings) =>
             typeof(StartupProcesses).GetMethod("Process_Args", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(startup, new object[] { new[] { "Renvolin.exe", settings } });
@@ -108,6 +107,7 @@ namespace Tests.Renvolin
                 // reaching it shows here as that failure; the job first checks the licence now read.
                 Assert.Contains("PresentationFramework", Record.Exception(licenceRead)?.Message);
                 Assert.Equal(expired, new Analysis().CheckLicenseBeforeDataCollectionStarts());
+                ((StartupProcesses)startup).Dispose();
             }
             finally
             {

@@ -255,7 +255,7 @@ namespace Renvolin.ConfigurationNS
             set
             {
                 rootPath = value;
-                UpdateRootPath.Invoke("Config", new StringArgs(rootPath));
+                UpdateRootPath?.Invoke("Config", new StringArgs(rootPath));
             }
         }
 

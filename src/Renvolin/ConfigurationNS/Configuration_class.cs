@@ -197,8 +197,8 @@ namespace Renvolin.ConfigurationNS
             {
                 rootPath = value;
 
-                // Every assignment raises UpdateRootPath. This throws if no handler is subscribed.
-                UpdateRootPath(rootPath);
+                // Every assignment raises UpdateRootPath, if a handler is subscribed.
+                UpdateRootPath?.Invoke(rootPath);
             }
         }
         public delegate void UpdateString(string newString);
@@ -483,7 +483,7 @@ namespace Renvolin.ConfigurationNS
             // Static members are serialised through StaticPropertyContractResolver, since the
             // class keeps its settings in static fields and properties.
             string output = JsonConvert.SerializeObject(configSelf,settings);
-            File.WriteAllText(@"C:\Users\jdoe\Desktop\jsonConfig.json", output);
+            File.WriteAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "jsonConfig.json"), output);
         }
 
         internal static void DeserializeConfig(string text)

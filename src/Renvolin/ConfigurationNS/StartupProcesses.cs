@@ -63,6 +63,8 @@ namespace Renvolin.ConfigurationNS {
 
 
             backgroundWorkerCheckLicenseAndUpdates = new BackgroundWorker();
+            // Dispose calls CancelAsync, which throws unless cancellation is supported.
+            backgroundWorkerCheckLicenseAndUpdates.WorkerSupportsCancellation = true;
             backgroundWorkerCheckLicenseAndUpdates.DoWork += BackgroundWorkerCheckLicenseAndUpdates_DoWork;
             backgroundWorkerCheckLicenseAndUpdates.RunWorkerCompleted += BackgroundWorkerCheckLicenseAndUpdates_RunWorkerCompleted;
             backgroundWorkerCheckLicenseAndUpdates.RunWorkerAsync();
