@@ -232,19 +232,19 @@ namespace Renvolin
             hl.NavigateUri = new Uri(hyperlink);
             hl.IsEnabled = true;
 
-            // The try only wraps adding the handler; an exception from Process.Start inside the
-            // lambda is raised later, at navigation, outside this catch.
-            try
+            // The try is inside the handler: Process.Start throws at navigation, when the link is
+            // clicked.
+            hl.RequestNavigate += new System.Windows.Navigation.RequestNavigateEventHandler((sender, args) =>
             {
-                hl.RequestNavigate += new System.Windows.Navigation.RequestNavigateEventHandler((sender, args) =>
+                try
                 {
                     Process.Start(args.Uri.ToString());
-                });
-            }
-            catch
-            {
-                "Cannot open the file. Likely, it doesn't exist.".SendMessage();
-            }
+                }
+                catch
+                {
+                    "Cannot open the file. Likely, it doesn't exist.".SendMessage();
+                }
+            });
             informationParagraph.Inlines.Add(hl);
         }
 
@@ -498,11 +498,13 @@ namespace Renvolin
             UpdateETAtext("Finished");
             ProgressBarOfJobStatus.IsIndeterminate = false;
 
-            // Exit(0) ends the process without the Closing handler, so CloseSW and the database
-            // close in Window_Closing are skipped on this path.
+            // Exit(0) ends the process without the Closing handler, so SolidWorks and the database
+            // are closed here as Window_Closing does.
             if(Config.closeGarterelWhenAnalysisFinished == true)
             {
                 M.SendMessage("Closing GW \n");
+                SolidworksManager.CloseSW();
+                DBHelper.CloseConnectionDB(DBHelper.DBcontext1);
                 System.Environment.Exit(0);
             }
         }
@@ -586,8 +588,8 @@ namespace Renvolin
             // developer actions; any other text does nothing here.
             if (RootFolderTextBox.Text == "1" || RootFolderTextBox.Text == "tiger")
             {
-                // The experimental runs attach DoWork handlers that are never removed, so they
-                // also run on later jobs of the shared worker.
+                // Each experimental DoWork handler removes itself when it runs, so later jobs of
+                // the shared worker do not run it again.
                 if (workerThread.IsBusy)
                 {
                     M.SendMessage("Garterel is already running. ");
@@ -611,10 +613,10 @@ namespace Renvolin
             {
                 Config.WriteJsonConfigToDeskTop();
             }
-            // Both "read json" and "write json" call the same write method.
+            // "read json" reads back the file that "write json" writes.
             if (RootFolderTextBox.Text.ToLower() == "read json")
             {
-                Config.WriteJsonConfigToDeskTop();
+                Config.DeserializeConfig(System.IO.File.ReadAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "jsonConfig.json")));
             }
             if (RootFolderTextBox.Text.ToLower() == "write rubric items")
             {
@@ -627,12 +629,14 @@ namespace Renvolin
 
         private void WorkThreadExperimental_experiment2(object sender, DoWorkEventArgs e)
         {
+            workerThread.DoWork -= WorkThreadExperimental_experiment2;
             SandBoxTesting sandBoxTesting = new SandBoxTesting();
             sandBoxTesting.Getconfigurations();
         }
 
         private void WorkThreadExperimental_experiment1(object sender, DoWorkEventArgs e)
         {
+            workerThread.DoWork -= WorkThreadExperimental_experiment1;
             SandBoxTesting sandBoxTesting = new SandBoxTesting();
             sandBoxTesting.PreformBooleanDiffExperimental();
         }

@@ -176,10 +176,11 @@ namespace Renvolin.Database
 
             foreach (var rj in Config.RubricItemsCombined)
             {
-                // The item name is placed in the file name unchanged; two items with the same name
-                // write to the same path and the later one overwrites the earlier. A null name
+                // The item name is placed in the file name with characters not allowed there
+                // replaced by "_", so the file stays in the desktop folder; two items with the same
+                // name write to the same path and the later one overwrites the earlier. A null name
                 // gives a file named "_gw.json".
-                var name = rj.Name;
+                var name = string.Join("_", (rj.Name ?? "").Split(System.IO.Path.GetInvalidFileNameChars()));
                 // The user's desktop folder; if it does not exist, WriteAllText throws and the
                 // remaining items are not written.
                 var path = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), $"{name}_gw.json");

@@ -58,6 +58,13 @@ namespace Renvolin.Windows
         {
         }
 
+        protected override void OnClosed(EventArgs e)
+        {
+            // The event is static: without this, it would keep every closed window alive.
+            DBHelper.SelectedAssignmentIDchange -= this.UpdateUI_SelectedAssignmentChange;
+            base.OnClosed(e);
+        }
+
         private void CreateNewAssignmentButton_Click(object sender, RoutedEventArgs e)
         {
             NewOrRenameAssignment prompt = new NewOrRenameAssignment(true);

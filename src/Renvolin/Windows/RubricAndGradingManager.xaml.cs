@@ -229,7 +229,7 @@ namespace Renvolin.Windows
                 saveDialog.AddExtension = true;
                 saveDialog.DefaultExt = "csv";
                 saveDialog.FileName = "saveStudentInfo";
-                saveDialog.Filter = "csv file (*.csv)|";
+                saveDialog.Filter = "csv file (*.csv)|*.csv";
                 saveDialog.FilterIndex = 0;
                 saveDialog.AutoUpgradeEnabled = true;
                 saveDialog.OverwritePrompt = true;
@@ -248,7 +248,7 @@ namespace Renvolin.Windows
             {
                 openDialog.DefaultExt = "csv";
                 openDialog.FileName = "saveStudentInfo";
-                openDialog.Filter = "csv file (*.csv)|";
+                openDialog.Filter = "csv file (*.csv)|*.csv";
                 openDialog.FilterIndex = 0;
                 // Overrides the default name set above with the last exported path, which is null
                 // until an export has happened in this window.
@@ -296,7 +296,16 @@ namespace Renvolin.Windows
 
         private void UpdateFinished(object sender, RunWorkerCompletedEventArgs e)
         {
-            M.SendMessage("Finished Updating Student Information");
+            // An import that threw is reported, not shown as finished.
+            if (e.Error != null)
+            {
+                M.SendMessage("An error occurred: " + e.Error.Message);
+                ErrorReporting.ReportError(e.Error);
+            }
+            else
+            {
+                M.SendMessage("Finished Updating Student Information");
+            }
             MainWindow.workerThread.DoWork -= this.WorkerUpdateStudentInfo;
             MainWindow.workerThread.RunWorkerCompleted -= this.UpdateFinished;
             MainWindow.workerThread.ProgressChanged -= this.UpdateProgress;
@@ -363,7 +372,7 @@ namespace Renvolin.Windows
                     saveDialog.AddExtension = true;
                     saveDialog.DefaultExt = "ru";
                     saveDialog.FileName = DBHelper.currentAssignmentName + "_rubric_items.ru";
-                    saveDialog.Filter = "rubric file (*.ru)|";
+                    saveDialog.Filter = "rubric file (*.ru)|*.ru";
                     saveDialog.FilterIndex = 0;
                     saveDialog.AutoUpgradeEnabled = true;
                     saveDialog.OverwritePrompt = true;
@@ -406,7 +415,7 @@ namespace Renvolin.Windows
                     openDialog.AddExtension = true;
                     openDialog.DefaultExt = "ru";
                     openDialog.FileName = DBHelper.currentAssignmentName + "_rubric_items.ru";
-                    openDialog.Filter = "rubric file (*.ru)|";
+                    openDialog.Filter = "rubric file (*.ru)|*.ru";
                     openDialog.FilterIndex = 0;
                     openDialog.AutoUpgradeEnabled = true;
                     if (openDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
