@@ -78,6 +78,17 @@ namespace Tests.Renvolin
         }
 
         [Fact]
+        public void Collection_RejectsAFileThatIsNotASolidWorksDocument()
+        {
+            string path = Path.Combine(dir, "jdoe_bracket.STL");
+            System.IO.File.WriteAllText(path, "solid bracket\nendsolid bracket\n");
+
+            var f = new SWFile(path, new SolidworksManager(), null, 1, dataCollection);
+
+            Assert.Equal((true, "Not a SOLIDWORKS  file"), (f.doNotAddToDB, string.Join(",", f.errormessages)));
+        }
+
+        [Fact]
         public void PlagiarismCheck_FlagsAStudentWhoseFilesHaveInconsistentSavedByNames()
         {
             Config.CheckInconsistentSavedByName = true;

@@ -74,7 +74,7 @@ namespace Tests.Renvolin
 
             // Sampled surface points are measured from the origin: a unit cube's lie within sqrt(3) of it.
             stl.CalculateCoordArraystoRndPoints(200);
-            Assert.NotEmpty(stl.distances);
+            Assert.Equal(200, stl.distances.Length);
             Assert.All(stl.distances, d => Assert.InRange(d, 0, Math.Sqrt(3) + 1e-6));
         }
 
@@ -85,6 +85,19 @@ namespace Tests.Renvolin
 
             Assert.Equal(12, stl.listTriangleList.Count);
             Assert.Equal(new[] { 0f, 2f, 0f, 2f, 0f, 2f }, new[] { stl.xMin, stl.xMax, stl.yMin, stl.yMax, stl.zMin, stl.zMax });
+        }
+
+        [Fact]
+        public void TruncatedTextFileFailsToLoad()
+        {
+            string path = WriteText(Cube(2f));
+            string text = System.IO.File.ReadAllText(path);
+
+            // Cut before a facet's endloop, and between the last facet's endloop and endfacet.
+            System.IO.File.WriteAllText(path, text.Substring(0, text.IndexOf("endloop", text.Length / 2)));
+            Assert.ThrowsAny<Exception>(() => new STL(path));
+            System.IO.File.WriteAllText(path, text.Substring(0, text.LastIndexOf("endfacet")));
+            Assert.ThrowsAny<Exception>(() => new STL(path));
         }
     }
 }

@@ -91,7 +91,7 @@ namespace Renvolin.Data
 
             Random rnd = new Random();
 
-            for (int i = 1; i < numpointTouse; i++)
+            for (int i = 0; i < numpointTouse; i++)
             {
                 double randomNumber = (double)rnd.NextDouble() * runnningAreaTotal;//generate random number between 0 and total area
 
@@ -139,13 +139,14 @@ namespace Renvolin.Data
         {
             this.listTriangleList = new List<STLTriangle>();
             this.filename = file;
+            FileStream stream = null;
             try
             {
                 // The write time is taken before reading, so changedOnDisk compares against the
                 // version that was loaded.
                 DateTime lastWriteTime = File.GetLastWriteTime(this.filename);
                 this.lastModified = lastWriteTime.Ticks;
-                FileStream stream = File.OpenRead(file);
+                stream = File.OpenRead(file);
                 Byte[] header = new Byte[80];
                 ReadArray(stream, header);
                 BinaryReader reader = new BinaryReader(stream);
@@ -182,7 +183,12 @@ namespace Renvolin.Data
             }
             catch (Exception e)
             {
-
+                throw new Exception("Could not read the STL file " + file, e);
+            }
+            finally
+            {
+                if (stream != null)
+                    stream.Close();
             }
         }
 
@@ -324,6 +330,8 @@ namespace Renvolin.Data
             {
                 STLTriangle tri = new STLTriangle();
                 int end = input.IndexOf("endfacet", pos + 5);
+                if (end < 0)
+                    throw new Exception("Format error");
                 // The offsets 6, 10 and 7 skip the words "normal" and "outer loop", and "vertex"
                 // plus one space.
                 int fnstart = input.IndexOf("normal", pos) + 6;

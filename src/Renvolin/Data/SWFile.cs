@@ -49,7 +49,7 @@ namespace Renvolin.Data
         public SWFile() { }
         /// <summary>
         /// Sets only the path, name and type, with no checks and no SOLIDWORKS call. An unsupported
-        /// extension throws from GetFileType.
+        /// extension leaves the type swDocNONE.
         /// </summary>
         public SWFile(string path)
         {
@@ -196,7 +196,7 @@ namespace Renvolin.Data
         }
         /// <summary>
         /// Matching ignores case and surrounding spaces. Any other extension, .STL included,
-        /// throws; otherwise the result is 0.
+        /// gives 1; otherwise the result is 0.
         /// </summary>
         public int GetFileType()
         {
@@ -222,7 +222,7 @@ namespace Renvolin.Data
                     }
                 default:
                     {
-                        throw new Exception("Invalid extension for file path " + this.fileName);
+                        return 1;
                     }
             }
             return 0;
@@ -309,9 +309,9 @@ namespace Renvolin.Data
         internal SWFile CloneAndClear()
         {
             SWFile clonedFile = this.Clone();
-            clonedFile.rubricItemScores.Clear();
-            clonedFile.listOfFeatures.Clear();
-            clonedFile.Drawingviews.Clear();
+            clonedFile.rubricItemScores = new List<D1RubricItemData>();
+            clonedFile.listOfFeatures = new List<gwFileFeature>();
+            clonedFile.Drawingviews = new List<gwDrawingView>();
             return clonedFile;
         }
     }

@@ -57,7 +57,7 @@ namespace Renvolin.Data
 
         internal static double detColumn(Vector3 u, Vector3 v)
         {
-            return u.X * v.Y + u.Y * v.X;
+            return u.X * v.Y - u.Y * v.X;
         }
 
         internal static double dotproduct(Vector3 v1, Vector3 v2)
