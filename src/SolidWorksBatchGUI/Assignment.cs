@@ -32,9 +32,9 @@ namespace SolidWorksBatchGUI
                     {
                     string configBeginIdentifier = configBeginIdentifierSeparator;
                     configBeginIdentifier = configBeginIdentifier.ToLower();
-                    // If the begin identifier is absent, IndexOf gives -1, so the start becomes
-                    // its length minus 1; for an empty identifier the start is 0.
-                    indexOfBeginIdentifier = fileName.IndexOf(configBeginIdentifier) + configBeginIdentifier.Length;
+                    // If the begin identifier is absent, or empty, the start is 0, so the username
+                    // starts at the beginning of the name.
+                    indexOfBeginIdentifier = fileName.Contains(configBeginIdentifier) ? fileName.IndexOf(configBeginIdentifier) + configBeginIdentifier.Length : 0;
                     if (indexOfBeginIdentifier < usernameStartIndex)
                     {
                         usernameStartIndex = indexOfBeginIdentifier;

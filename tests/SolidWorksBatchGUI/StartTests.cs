@@ -139,7 +139,7 @@ namespace Tests.SolidWorksBatchGUI
         [Theory]
         [InlineData("hw1_jdoe_part.SLDPRT", new[] { "_" }, new[] { "_" }, "jdoe")]
         [InlineData("HW1-JDoe_part.SLDPRT", new[] { "_", "-" }, new[] { "_" }, "jdoe")]
-        [InlineData("jdoe.SLDPRT", new[] { "_" }, new[] { "_" }, "jdoe")]
+        [InlineData("jdoe.SLDPRT", new[] { "hw1_" }, new[] { "_" }, "jdoe")]
         public void UserNameLiesBetweenTheSeparators(string fileName, string[] begin, string[] end, string userName)
         {
             string[] savedBegin = Configuration.beginninguserNameSeperatorArray, savedEnd = Configuration.endinguserNameSeperatorArray;
