@@ -706,7 +706,8 @@ namespace SolidWorksBatchGUI
                                 Convert.ToDouble(bestMatchFile.CenterOfMassZ) };
 
                 int numdim = 0;
-                double percentErrorAllowed = Convert.ToDouble(ru.CenterOfMassPercentErrorAllowed);
+                // CenterOfMassPercentErrorAllowed is a percentage, as for the volume.
+                double percentErrorAllowed = Convert.ToDouble(ru.CenterOfMassPercentErrorAllowed) / 100d;
                 var rangeErrorAllowed = Convert.ToDouble(ru.CenterOfMassRangeErrorAllowed);
 
                 for (int i = 0; i < 3; i++)

@@ -747,8 +747,8 @@ namespace SolidWorksBatchGUI
         private void startToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
-            // A second run is refused while collection or license processing is active.
-            if (this.backgroundWorker1.IsBusy || this.backgroundWorker2.IsBusy)
+            // A second run is refused while collection, an export or license processing is active.
+            if (this.backgroundWorker1.IsBusy || this.backgroundWorker2.IsBusy || this.ReExportSavedDataWorker.IsBusy)
             {
                 Invoke(updateStatusD, "Garterel is already running. ");
                 return;
@@ -1083,7 +1083,7 @@ namespace SolidWorksBatchGUI
         private void exportExistingSavedDataToolStripMenuItem_Click(object sender,EventArgs e)
         {
             //Prevent Starting an Analysis Job while a previous one exists
-            if (this.ReExportSavedDataWorker.IsBusy)
+            if (this.ReExportSavedDataWorker.IsBusy || this.backgroundWorker1.IsBusy)
             {
                 Invoke(updateStatusD, @"Finish previous Analysis Job before starting a new one");
                 return;

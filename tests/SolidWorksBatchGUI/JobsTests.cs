@@ -203,11 +203,38 @@ namespace Tests.SolidWorksBatchGUI
             }
             Assert.Equal(fx.Workbook, Assignment(fx.Hw4).PathToLastExport);
 
-            // Analysis > Export Existing Saved Data: a new workbook from the stored data.
-            fx.Run("exportExistingSavedDataToolStripMenuItem_Click");
+            // Analysis > Export Existing Saved Data: a new workbook from the stored data, here without
+            // the email and name columns and with a centre of mass tolerance of 2 % of each coordinate;
+            // Start is refused while it runs.
+            RubricItemJoinFile item = Configuration.RubricItemsCombined.Single();
+            int before = fx.Log.Count;
+            Configuration.IncludeStudentEmailFirstLastNameInRubric = false;
+            item.UsePerecentErrorForCenterOfMass = 1;
+            item.CenterOfMassPercentErrorAllowed = 2;
+            try
+            {
+                fx.Run("exportExistingSavedDataToolStripMenuItem_Click", "startToolStripMenuItem_Click");
+            }
+            finally
+            {
+                Configuration.IncludeStudentEmailFirstLastNameInRubric = true;
+                item.UsePerecentErrorForCenterOfMass = 0;
+                fx.Form.dataBaseHelper.UpdateAssignmentInformation();
+            }
+            Assert.Contains("Garterel is already running. ", fx.Log.Skip(before));
+            Assert.Single(DbHelperEF.DBcontext.DataCollections.AsNoTracking().Where(d => d.Assignment_Id == fx.Hw4));
             string second = Assignment(fx.Hw4).PathToLastExport;
             Assert.NotEqual(fx.Workbook, second);
             Assert.True(System.IO.File.Exists(second) && Assignment(fx.Hw4).LastExportDate > DateTime.Now.AddMinutes(-5));
+            using (var workbook = new XLWorkbook(second))
+            {
+                // The item's estimated error lies under its column.
+                RubricItemJoinFile ru = DbHelperEF.DBcontext.RubricItemJoinFiles.AsNoTracking().Single(r => r.Assignment_Id == fx.Hw4);
+                Assert.Equal(Convert.ToDouble(ru.EstimatedAccuracyD1scores).ToString("N3"),
+                    Cell(workbook.Worksheet("RawData"), "Estimated Error for each comparison ( +- )", "Compare 'Bracket' Using File 'bracket.SLDPRT' "));
+                // Bob's centre of mass lies 5 mm off the item's 5 mm in Z, far outside 2 %.
+                Assert.Equal("0", Cell(workbook.Worksheet("File Grades"), "bob", "Center of Mass Z Check"));
+            }
         }
 
         [Fact]
@@ -316,8 +343,8 @@ namespace Tests.SolidWorksBatchGUI
             try
             {
                 // All handlers run before the message loop lets the worker past its first message.
-                fx.Run("startToolStripMenuItem_Click", "stopToolStripMenuItem_Click", "startToolStripMenuItem_Click", "button1_Click_2", "button2_Click",
-                    "button3_Click", "configureToolStripMenuItem1_Click");
+                fx.Run("startToolStripMenuItem_Click", "stopToolStripMenuItem_Click", "startToolStripMenuItem_Click", "exportExistingSavedDataToolStripMenuItem_Click",
+                    "button1_Click_2", "button2_Click", "button3_Click", "configureToolStripMenuItem1_Click");
             }
             finally
             {
@@ -327,7 +354,8 @@ namespace Tests.SolidWorksBatchGUI
             List<string> log = fx.Log.Skip(before).ToList();
             Assert.Single(Files(id));
             Assert.Equal("Stop data collection requested by user.", log[1]);
-            Assert.Equal(new[] { "Garterel is already running. " }.Concat(Enumerable.Repeat("Cannnot make configuration changes while Garterel gathers or analyzes data.", 4)), log.Skip(4).Take(5));
+            Assert.Equal(new[] { "Garterel is already running. ", "Finish previous Analysis Job before starting a new one" }
+                .Concat(Enumerable.Repeat("Cannnot make configuration changes while Garterel gathers or analyzes data.", 4)), log.Skip(4).Take(6));
             Assert.Equal(assignments, DbHelperEF.DBcontext.Assignments.Count());
             Assert.DoesNotContain("Files collected: 1", log);
             Assert.EndsWith("Job cancelled.", fx.Form.Controls.Find("richTextBox1", true)[0].Text);

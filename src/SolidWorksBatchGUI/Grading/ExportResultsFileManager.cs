@@ -369,10 +369,10 @@ namespace SolidWorksBatchGUI.Grading
             {
                 WriteCell("Estimated Error for each comparison ( +- )");
 
-                // 17 empty cells skip the fixed columns that come before the rubric columns, so
-                // each accuracy value lines up under its rubric item column. If the column layout
-                // changes, this count must change with it.
-                for (int i = 0; i < 17; i++)
+                // 14 empty cells (17 with the email and name columns) skip the fixed columns that
+                // come before the rubric columns, so each accuracy value lines up under its rubric
+                // item column. If the column layout changes, this count must change with it.
+                for (int i = 0; i < (Configuration.IncludeStudentEmailFirstLastNameInRubric ? 17 : 14); i++)
                 {
                     MoveRight();
                 }
