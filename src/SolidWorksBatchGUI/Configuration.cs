@@ -350,10 +350,10 @@ namespace SolidWorksBatchGUI
         public bool closeGarterelWhenAnalysisFinished = false;
 
         /// <summary>
-        /// Copies the current static settings into this instance and then serializes it. Failures
-        /// are only logged to the console, so the caller is not told about them.
+        /// Copies the current static settings into this instance and then serializes it. Returns a
+        /// status message rather than throwing, so the caller can show a failure.
         /// </summary>
-        public void SaveConfiguration(string filepath)
+        public string SaveConfiguration(string filepath)
         {
             
             usedocumentUnits = Configuration.usedocumentUnits;
@@ -393,7 +393,9 @@ namespace SolidWorksBatchGUI
             catch (Exception exp)
             {
                 Console.WriteLine(exp.ToString()+"error writing configuration to file");
+                return exp.Message + "| Error writing configuration file";
             }
+            return "Saved configuration";
         }
         /// <summary>
         /// Returns a status message rather than throwing. On failure, the settings that
@@ -410,10 +412,11 @@ namespace SolidWorksBatchGUI
                 System.Xml.Serialization.XmlSerializer reader =
                     new System.Xml.Serialization.XmlSerializer(typeof(ConfigurationSaveable));
 
-                // If Deserialize throws, the reader is left open and the file can stay locked.
-                StreamReader file = new StreamReader(filepath);
-                tc = (ConfigurationSaveable)reader.Deserialize(file);
-                file.Close();
+                // The reader is closed even if Deserialize throws, so the file is not left locked.
+                using (StreamReader file = new StreamReader(filepath))
+                {
+                    tc = (ConfigurationSaveable)reader.Deserialize(file);
+                }
                 Configuration.usedocumentUnits = tc.usedocumentUnits;
                 Configuration.selectedAssignmentType = tc.selectedAssignmentType;
                 Configuration.rootPath = tc.rootPath;

@@ -137,7 +137,8 @@ namespace SolidWorksBatchGUI {
                             returnErr.Append(fileComp.filePath);
                             // The file is dropped from the comparison and the index stays where it
                             // is. Any exception thrown in the try block lands here, including
-                            // failures from the save steps.
+                            // failures from the save steps. Documents it left open are closed.
+                            grader.CloseAllSWDocs();
                             listOfFilesToCompare.RemoveAt(i);
                         }
 

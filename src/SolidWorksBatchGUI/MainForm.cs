@@ -246,7 +246,7 @@ namespace SolidWorksBatchGUI
                             Invoke(updateStatusD, owner);
                             grader.CloseAllSWDocs();
 
-                            Invoke(etaStatusD, CalculateEta(iterator, flistCount + 1, startTime));
+                            Invoke(etaStatusD, CalculateEta(iterator, flistCount, startTime));
                             // The denominator is the file count plus one, so the bar never reaches
                             // 100 inside the loop. With 4 files it shows 20, 40, 60 and 80, and
                             // backgroundWorker1_RunWorkerCompleted sets 100.
@@ -372,7 +372,7 @@ namespace SolidWorksBatchGUI
                                 grader.CloseAllSWDocs();
                             }
 
-                            Invoke(etaStatusD, CalculateEta(iterator, dirlistCount + 1, startTime));
+                            Invoke(etaStatusD, CalculateEta(iterator, dirlistCount, startTime));
                             // This uses the same plus-one denominator as the file loop, so 3
                             // folders show 25, 50 and 75. A folder skipped by the continue in the
                             // unzip catch does not advance the bar or the iterator.
@@ -737,10 +737,13 @@ namespace SolidWorksBatchGUI
             }
             else
             {
-                // After a cancelled dialog it is shown once more, and its second result is
-                // ignored.
+                // After a cancelled dialog it is shown once more, and a folder picked there is
+                // taken.
                 UpdateStatusRichTextBox("not valid path");
-                folderBrowserDialog1.ShowDialog();
+                if (folderBrowserDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    textBox1.Text = folderBrowserDialog1.SelectedPath;
+                }
             }
         }
 
@@ -972,9 +975,9 @@ namespace SolidWorksBatchGUI
             {
 
                 ConfigurationSaveable cSaveable = new ConfigurationSaveable();
-                cSaveable.SaveConfiguration(saveConfigurationFileDialog.FileName);
+                string resultString = cSaveable.SaveConfiguration(saveConfigurationFileDialog.FileName);
 
-                Invoke(updateStatusD,@"Saved configuration");
+                Invoke(updateStatusD, resultString);
             }
             else
             {
@@ -1020,14 +1023,14 @@ namespace SolidWorksBatchGUI
             {
                 string name = form.textOfAssignment;
                 DbHelperEF.AddAssignmentWithName(name);
-            }
 
-            this.comboBox1.DataSource = this.dataBaseHelper.GetListOfAssignmentsAsDataTable();
-            this.comboBox1.DisplayMember = "Name";
-            // Selects the last row, where the new assignment is expected. This runs even if the
-            // dialog was cancelled. The resulting SelectedIndexChanged saves the old assignment
-            // and activates the selected one.
-            this.comboBox1.SelectedIndex = this.comboBox1.Items.Count - 1;
+                this.comboBox1.DataSource = this.dataBaseHelper.GetListOfAssignmentsAsDataTable();
+                this.comboBox1.DisplayMember = "Name";
+                // Selects the last row, where the new assignment is expected. A cancelled dialog
+                // leaves the selection as it was. The resulting SelectedIndexChanged saves the old
+                // assignment and activates the selected one.
+                this.comboBox1.SelectedIndex = this.comboBox1.Items.Count - 1;
+            }
         }
 
         private void button3_Click(object sender,EventArgs e)
