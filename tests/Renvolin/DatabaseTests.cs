@@ -109,6 +109,18 @@ namespace Tests.Renvolin
             Sql("INSERT INTO RubricItem (File_Id, Assignment_Id, Name, \"GeometricSimilaritySensitivity \", CheckFullyDefinedSketches) VALUES (1, 1, @p0, 3, 1)", "Bracket");
             Sql("INSERT INTO Student (ExtractedUsername) VALUES (@p0)", "jdoe");
 
+            // A rebuild that fails (here on the temp table an earlier failed rebuild left) is not
+            // recorded: the file stays at the version before it. Each schema change moves SQLite's
+            // schema_version, so the test puts the number back after its own.
+            Sql("CREATE TABLE sqlitestudio_temp_table (x)");
+            Sql("PRAGMA schema_version = 13");
+            string message = new DBsetup().PrepareDBforUse(dbPath).messageFromTheUpdate;
+            Assert.Contains("Error Upgrading database from 15 to 16", message);
+            Assert.DoesNotContain("Updated DB from version 15 to 16", message);
+            Assert.Equal(15L, Sql("PRAGMA schema_version"));
+            Sql("DROP TABLE sqlitestudio_temp_table");
+            Sql("PRAGMA schema_version = 15");
+
             // A database left at 21 by an older program, with a time limit set on its rubric item.
             Config.DBschemaNumber = 21;
             new DBsetup().PrepareDBforUse(dbPath);

@@ -144,8 +144,8 @@ namespace Renvolin.Database
         // specific to the current release
         string UpdateDBToCurrentVersion(string connectionString)
         {
-            var conn = new SQLiteConnection(connectionString);
-            var cmd = new SQLiteCommand(conn);
+            using var conn = new SQLiteConnection(connectionString);
+            using var cmd = new SQLiteCommand(conn);
             conn.Open();
             int currentDBNum = GetSchemaNumber(cmd);
             // Counts the steps run in this call, not versions.
@@ -160,8 +160,8 @@ namespace Renvolin.Database
                 currentDBNum = GetSchemaNumber(cmd);
                 safetyCounter += 1;
                 // Limits the loop to 100 steps. A number with no case in
-                // RunSQLCodeToUpdateDatabase is never changed, and a step that fails without
-                // writing its number leaves it where it was. In both cases the same number comes
+                // RunSQLCodeToUpdateDatabase is never changed, and a step that fails writes its
+                // old number back. In both cases the same number comes
                 // back every pass, and only this counter ends the loop.
                 if (safetyCounter >= 100) // should never go this long but just in case
                     break;
@@ -671,11 +671,10 @@ PRAGMA foreign_keys = 1;
             catch
             {
                 sb.AppendLine($"Error Upgrading database from {oldVersion} to {newVersion}");
+                SetSchemaNumber(cmd, oldVersion);
+                return sb.ToString();
             }
 
-            // The new number is written even when the script above threw. The loop therefore moves
-            // on to the next step, and the failure shows up only as the error line in the returned
-            // text.
             SetSchemaNumber(cmd, newVersion);
             sb.AppendLine($"Updated DB from version {oldVersion} to {newVersion}");
 
@@ -1121,6 +1120,8 @@ CREATE VIEW RubricItemJoinFile AS
             catch
             {
                 sb.AppendLine($"Error Upgrading database from {oldVersion} to {newVersion}");
+                SetSchemaNumber(cmd, oldVersion);
+                return sb.ToString();
             }
 
             SetSchemaNumber(cmd, newVersion);
@@ -1777,6 +1778,8 @@ PRAGMA foreign_keys = 1;
             catch
             {
                 sb.AppendLine($"Error Upgrading database from {oldVersion} to {newVersion}");
+                SetSchemaNumber(cmd, oldVersion);
+                return sb.ToString();
             }
 
             SetSchemaNumber(cmd, newVersion);
@@ -2121,6 +2124,8 @@ CREATE VIEW FileAndStudentData AS
             catch
             {
                 sb.AppendLine($"Error Upgrading database from {oldVersion} to {newVersion}");
+                SetSchemaNumber(cmd, oldVersion);
+                return sb.ToString();
             }
 
             SetSchemaNumber(cmd, newVersion);
@@ -2220,6 +2225,8 @@ CREATE VIEW FileAndStudentData AS
             catch
             {
                 sb.AppendLine($"Error Upgrading database from {oldVersion} to {newVersion}");
+                SetSchemaNumber(cmd, oldVersion);
+                return sb.ToString();
             }
 
             SetSchemaNumber(cmd, newVersion);
@@ -2322,6 +2329,8 @@ CREATE VIEW FileAndStudentData AS
             catch
             {
                 sb.AppendLine($"Error Upgrading database from {oldVersion} to {newVersion}");
+                SetSchemaNumber(cmd, oldVersion);
+                return sb.ToString();
             }
 
             SetSchemaNumber(cmd, newVersion);
@@ -2378,9 +2387,10 @@ CREATE VIEW FileAndStudentData AS
             catch
             {
                 sb.AppendLine("Error Upgrading database from 12 to 13");
+                SetSchemaNumber(cmd, 12);
+                return sb.ToString();
             }
 
-            // Writes 13 whether or not the ALTER statements succeeded.
             SetSchemaNumber(cmd, 13);
             sb.AppendLine("Updated DB from version 12 to version 13. ");
 
@@ -2426,6 +2436,8 @@ CREATE VIEW FileAndStudentData AS
             catch
             {
                 sb.AppendLine($"Error Upgrading database from {oldSchemaVersion} to {desiredSchemaVersion}");
+                SetSchemaNumber(cmd, oldSchemaVersion);
+                return sb.ToString();
             }
 
             SetSchemaNumber(cmd, desiredSchemaVersion);
@@ -2460,9 +2472,10 @@ CREATE VIEW FileAndStudentData AS
             catch
             {
                 sb.AppendLine("Error Upgrading database from 10 to 11");
+                SetSchemaNumber(cmd, 10);
+                return sb.ToString();
             }
 
-            // Writes 11 whether or not the ALTER statements succeeded.
             SetSchemaNumber(cmd, 11);
             sb.AppendLine("Updated DB from version 10 to version 11. ");
 
@@ -2502,7 +2515,7 @@ CREATE VIEW FileAndStudentData AS
                 cmd.CommandText = ctext;
                 cmd.ExecuteNonQuery();
 
-                // Unlike the later steps, 9 to 10 writes its number only when the script succeeds.
+                // 9 to 10 writes its number only when the script succeeds.
                 // On failure the number stays at 9, so the loop runs this step again on every pass
                 // until the counter in UpdateDBToCurrentVersion stops it.
                 SetSchemaNumber(cmd, 10);
@@ -2515,6 +2528,7 @@ CREATE VIEW FileAndStudentData AS
             {
                 sb.AppendLine("Errors Upgrading DB from version 9 to version 10. ");
                 sb.AppendLine("Contact Support help@graderdesk.example");
+                SetSchemaNumber(cmd, 9);
                 return sb.ToString();
             }
             
@@ -2598,6 +2612,7 @@ CREATE VIEW FileAndStudentData AS
             {
                 sb.AppendLine("Errors Upgrading DB from version 8 to version 9. ");
                 sb.AppendLine("Contact Support help@graderdesk.example");
+                SetSchemaNumber(cmd, 8);
                 return sb.ToString();
             }
             
@@ -2622,6 +2637,7 @@ CREATE VIEW FileAndStudentData AS
             }
             catch
             {
+                SetSchemaNumber(cmd, 7);
                 return "Errors Upgrading DB from version 7 to 8. Contact Support help@graderdesk.example. ";
             }
 
@@ -2639,7 +2655,9 @@ CREATE VIEW FileAndStudentData AS
 
         /// <summary>
         /// Overwrites schema_version with versionNumber. It is internal static so that code outside
-        /// this class can write the number too. The command's text is replaced.
+        /// this class can write the number too. The command's text is replaced. SQLite itself adds
+        /// one to this number for every schema change, so a step that fails part way writes its
+        /// old number back here; otherwise the changes it did make would record a later version.
         /// </summary>
         internal static void SetSchemaNumber(SQLiteCommand cmd, int versionNumber)
         {

@@ -36,9 +36,9 @@ namespace Renvolin.Database.Migration
         }
 
         /// <summary>
-        /// Never throws. Failures are reported and described in the returned text, and a failure
-        /// skips the schema number update. Each call appends another VACUUM, so run it once per
-        /// instance.
+        /// Throws only if writing the old number back fails. Failures are reported and described in
+        /// the returned text, and a failure writes the number the file had back. Each call appends
+        /// another VACUUM, so run it once per instance.
         /// </summary>
         internal string UpdateDb(SQLiteConnection conn, SQLiteCommand cmd)
         {
@@ -55,8 +55,8 @@ namespace Renvolin.Database.Migration
                     RunSqlCommand(cmdText, cmd);
                 }
 
-                // Reached only when every command succeeded, so a failed upgrade leaves the old
-                // version number in place.
+                // Reached only when every command succeeded; a failed upgrade puts the old
+                // version number back in the catch below.
                 DBsetup.SetSchemaNumber(cmd, nextDBversion);
                 sbError.AppendLine(string.Format("Updated DB from version {0} to {1}", dbVersionToUpdate, nextDBversion));
             }
@@ -64,6 +64,7 @@ namespace Renvolin.Database.Migration
             {
                 sbError.AppendLine(string.Format("Error Upgrading database from {0} to {1} in {2}", dbVersionToUpdate, nextDBversion, GetType().Name));
                 ErrorReporting.ReportError(e);
+                DBsetup.SetSchemaNumber(cmd, currentDBScheme);
             }
 
             return sbError.ToString();
