@@ -173,6 +173,7 @@ namespace Tests.Renvolin
                 "Extracted Username, email address, first name, last name",
                 "JDoe,jdoe@uni.example,John,Doe",
                 "asmith",
+                "bsmith",
                 "jdoe,john.doe@uni.example,Johnny,Doe,extra column"
             });
 
@@ -181,14 +182,15 @@ namespace Tests.Renvolin
             string export = Path.Combine(dir, "export.csv");
             DBHelper.ExportStudentInformationToFile(export);
 
-            // The header line comes in as a student; a line with only a username leaves the rest
-            // empty; a username already known updates that student and extra columns are ignored.
+            // The header line is skipped; a line with only a username leaves the rest empty, and
+            // a second such line is another student; a username already known updates that
+            // student and extra columns are ignored.
             Assert.Equal(new[]
             {
                 "Extracted Username, email address, first name, last name",
-                "extracted username, email address, first name, last name",
                 "jdoe,john.doe@uni.example,Johnny,Doe",
-                "asmith,,,"
+                "asmith,,,",
+                "bsmith,,,"
             }, System.IO.File.ReadAllLines(export));
         }
 

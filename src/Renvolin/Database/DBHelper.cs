@@ -671,9 +671,9 @@ namespace Renvolin.Database
             {
                 using (StreamReader reader = new StreamReader(fileName))
                 {
-                    // The header line is not skipped, so it is imported as a student named by its
-                    // first column. That is harmless only if no real username matches it.
+                    // A header line as the export writes it is skipped; other lines are students.
                     string line = reader.ReadLine();
+                    if (line != null && line.StartsWith("Extracted Username,", StringComparison.OrdinalIgnoreCase)) { line = reader.ReadLine(); }
                     while (line != null)
                     {
                         try
@@ -704,9 +704,10 @@ namespace Renvolin.Database
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 RefreshDBContext();
+                ErrorReporting.ReportError(e);
             }
         }
 
@@ -714,12 +715,12 @@ namespace Renvolin.Database
         {
             // The lookup is by username first, then by email. A username match never has its
             // username changed. An email match takes on the new username. A row with an empty
-            // email can match an existing student whose email is also empty.
+            // email is never matched by email, so it cannot take over another student.
             var studentByUsername = (from a in DBcontext1.Students where a.ExtractedUsername == username select a).FirstOrDefault();
             if (studentByUsername == null)
             {
                 //check if there was no match based on username but there is a match based on email
-                var studentByEmail = (from a in DBcontext1.Students where a.EmailAddress == email select a).FirstOrDefault();
+                var studentByEmail = string.IsNullOrWhiteSpace(email) ? null : (from a in DBcontext1.Students where a.EmailAddress == email select a).FirstOrDefault();
                 if (studentByEmail == null)
                 {
                     //the student doesn't exist yet
