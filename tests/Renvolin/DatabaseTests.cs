@@ -109,6 +109,18 @@ namespace Tests.Renvolin
             Sql("INSERT INTO RubricItem (File_Id, Assignment_Id, Name, \"GeometricSimilaritySensitivity \", CheckFullyDefinedSketches) VALUES (1, 1, @p0, 3, 1)", "Bracket");
             Sql("INSERT INTO Student (ExtractedUsername) VALUES (@p0)", "jdoe");
 
+            // A rebuild that fails (here on the temp table an earlier failed rebuild left) is not
+            // recorded: the file stays at the version before it. Each schema change moves SQLite's
+            // schema_version, so the test puts the number back after its own.
+            Sql("CREATE TABLE sqlitestudio_temp_table (x)");
+            Sql("PRAGMA schema_version = 13");
+            string message = new DBsetup().PrepareDBforUse(dbPath).messageFromTheUpdate;
+            Assert.Contains("Error Upgrading database from 15 to 16", message);
+            Assert.DoesNotContain("Updated DB from version 15 to 16", message);
+            Assert.Equal(15L, Sql("PRAGMA schema_version"));
+            Sql("DROP TABLE sqlitestudio_temp_table");
+            Sql("PRAGMA schema_version = 15");
+
             // A database left at 21 by an older program, with a time limit set on its rubric item.
             Config.DBschemaNumber = 21;
             new DBsetup().PrepareDBforUse(dbPath);
@@ -161,6 +173,7 @@ namespace Tests.Renvolin
                 "Extracted Username, email address, first name, last name",
                 "JDoe,jdoe@uni.example,John,Doe",
                 "asmith",
+                "bsmith",
                 "jdoe,john.doe@uni.example,Johnny,Doe,extra column"
             });
 
@@ -169,14 +182,15 @@ namespace Tests.Renvolin
             string export = Path.Combine(dir, "export.csv");
             DBHelper.ExportStudentInformationToFile(export);
 
-            // The header line comes in as a student; a line with only a username leaves the rest
-            // empty; a username already known updates that student and extra columns are ignored.
+            // The header line is skipped; a line with only a username leaves the rest empty, and
+            // a second such line is another student; a username already known updates that
+            // student and extra columns are ignored.
             Assert.Equal(new[]
             {
                 "Extracted Username, email address, first name, last name",
-                "extracted username, email address, first name, last name",
                 "jdoe,john.doe@uni.example,Johnny,Doe",
-                "asmith,,,"
+                "asmith,,,",
+                "bsmith,,,"
             }, System.IO.File.ReadAllLines(export));
         }
 
