@@ -81,8 +81,8 @@ namespace Renvolin.DataProcessing
 
         /// <summary>
         /// Flags files whose span from creation to last edit, in minutes, is below
-        /// Config.EditTimeMinValueAllowed. A file with a null creation or last edit time makes
-        /// .Value throw, which ends the loop for all remaining files and reports the error.
+        /// Config.EditTimeMinValueAllowed. A file with a null creation or last edit time has no
+        /// span, so it is not flagged and the loop goes on with the remaining files.
         /// </summary>
         public void CheckEditTimeShorterThanSpecifiedValue(List<(long id, string savedByName, long fileId, DateTime? creationTime, DateTime? lastEditTime)> AllStudentFiles)
         {
@@ -97,7 +97,7 @@ namespace Renvolin.DataProcessing
 
                     // For example, a file created at 10:00 and last edited at 10:07 gives 7
                     // minutes, which is flagged when the minimum is 10.
-                    if ((lastEditDateTime.Value - creatationDateTime.Value).TotalMinutes
+                    if ((lastEditDateTime - creatationDateTime)?.TotalMinutes
                          <
                         Config.EditTimeMinValueAllowed)
                     {
@@ -139,10 +139,11 @@ namespace Renvolin.DataProcessing
                     return;// Early exit if not enough data to make a decision.
                 }
 
-                // Extract the time spent editing for each file, in minutes.
+                // Extract the time spent editing for each file with both dates, in minutes.
                 List <double> editTimeSpans
                     =
                 AllStudentFiles
+                        .Where(t => t.creationTime != null && t.lastEditTime != null)
                         .Select(                    
                                  (t) =>(t.lastEditTime.Value - t.creationTime.Value).TotalMinutes
                                  )
@@ -193,8 +194,9 @@ namespace Renvolin.DataProcessing
                     DateTime? lastEditDateTime = lastEditTime;
 
                     // Uses the raw span of every file, including those left out of the statistics.
-                    // Spans of 30 days or more can never fall below the threshold.
-                    if ((lastEditDateTime.Value - creatationDateTime.Value).TotalMinutes < minus2Minutes)
+                    // Spans of 30 days or more can never fall below the threshold, and a file
+                    // without both dates has no span and is not flagged.
+                    if ((lastEditDateTime - creatationDateTime)?.TotalMinutes < minus2Minutes)
                     {
                         pData.editTime_lessThan2stdev_fileIds.Add(idFile);
                     }
@@ -325,10 +327,10 @@ namespace Renvolin.DataProcessing
                 
                 List<(long id, string savedByName, long fileId, DateTime? creationTime, DateTime? lastEditTime)> AllStudentFiles = db.GetAllStudentFiles();
 
-                // Files with a null creation time all share the null key, so two or more such
-                // files from different students form a group too.
+                // Files with a null creation time all share the null key; that group shares no
+                // date, so it is left out.
                 IEnumerable<IGrouping<DateTime?, (long id, string savedByName, long fileId, DateTime? creationTime, DateTime?)>> summary1 = AllStudentFiles.GroupBy(x => x.creationTime)
-                                                                                            .Where(x => x.Count() > 1);
+                                                                                            .Where(x => x.Key != null && x.Count() > 1);
 
                 foreach (IGrouping<DateTime?, (long id, string savedByName, long fileId, DateTime? creationTime, DateTime?)> item in summary1)
                 {
@@ -338,8 +340,6 @@ namespace Renvolin.DataProcessing
                     {
                         (long id, string savedByName, long fileId, DateTime? creationTime, DateTime?) first = item.First();
                         
-                        // If that group is the null-key group, .Value throws. The catch then
-                        // reports the error and skips every group not yet processed.
                         DuplicateCreationDate newEntry = new DuplicateCreationDate(first.creationTime.Value);
 
                         foreach ((long id, string savedByName, long fileId, DateTime? creationTime, DateTime?) file in item)

@@ -16,7 +16,7 @@ namespace Renvolin.DataProcessing
     /// <summary>
     /// Writes the same cells twice: each value goes into the ClosedXML worksheet at (excelRow,
     /// excelColumn) and is appended to a CSV line buffer. The buffered line reaches the CSV file
-    /// only on MoveDown, so a row still pending at Dispose is never written.
+    /// on MoveDown, and a row still pending at Dispose is written then.
     /// </summary>
     class OutputFileUtility : IDisposable
     {
@@ -424,17 +424,16 @@ namespace Renvolin.DataProcessing
             returnedList.Add(input);
 
 
-            //at this point, we need to count the number of commas, 
+            //at this point, we need to count the number of columns, 
             //and then add that many columns going down.
             string columnNames;
             int numberOfColumns;
             columnNames = b.ToString();
             b.Clear();
 
-            // Counts commas in the buffered header. Each cell added one trailing comma, so 5 names
-            // give "a,b,c,d,e," and Split produces 6 parts, minus 1 gives 5 columns. A name that
-            // itself contains a comma throws this count off.
-            numberOfColumns = columnNames.Split(',').Length - 1;
+            // Each header cell moved one column right, so 5 names leave excelColumn at 6, which
+            // gives 5 columns, whatever commas the names hold.
+            numberOfColumns = excelColumn - 1;
 
             // write out the list of colunmns
             excelRow = 1;
@@ -904,14 +903,16 @@ namespace Renvolin.DataProcessing
 
         void WriteCell(string v)
         {
-            b.Append(v);
+            // A value holding a comma, quote or line break is quoted for the CSV line, with its
+            // quotes doubled, so it stays one CSV cell.
+            b.Append(v != null && v.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0 ? "\"" + v.Replace("\"", "\"\"") + "\"" : v);
             ws.Cell(excelRow, excelColumn).Value = v;
         }
 
         void WriteCell(double? v)
         {
             // A null value becomes 0 and is printed in the current culture. A decimal comma there
-            // would split the CSV cell.
+            // is quoted by WriteCell.
             var s = Convert.ToDouble(v).ToString();
             WriteCell(s);
         }
@@ -967,6 +968,7 @@ namespace Renvolin.DataProcessing
 
         public void Dispose()
         {
+            outputFile.Write(b.ToString());
             outputFile.Dispose();
         }
     }

@@ -20,7 +20,7 @@ namespace Renvolin.DataProcessing.RubricItems
 
         /// <summary>
         /// Scores each axis of the centre of mass on its own. An axis passes when the distance from
-        /// the rubric value is strictly less than the allowed error. The return is a share of
+        /// the rubric value is at most the allowed error. The return is a share of
         /// CenterOfMassPercentOfGrade.
         /// </summary>
         public override double GradeFile(FileAndStudentData bestMatchFile, RubricItemJoinFile ru, ref FilledOutRubricItemScores fRubric, double d1score = 0)
@@ -41,8 +41,8 @@ namespace Renvolin.DataProcessing.RubricItems
                     if (Convert.ToBoolean(ru.UsePerecentErrorForCenterOfMass))
                     {
                         // Percent mode scales the tolerance by the rubric value on that axis. For
-                        // example, 50 with 2% allows 1, but a rubric value of 0 allows 0. Because
-                        // the test is strict, that axis can then never pass.
+                        // example, 50 with 2% allows 1, but a rubric value of 0 allows 0, so only
+                        // an exact match passes that axis.
                         ErrorAllow = Math.Abs(rubricVlaue[i] * Convert.ToDouble(ru.CenterOfMassPercentErrorAllowed) / 100);
                     }
                     else
@@ -50,8 +50,8 @@ namespace Renvolin.DataProcessing.RubricItems
                         ErrorAllow = Convert.ToDouble(ru.CenterOfMassRangeErrorAllowed);
                     }
 
-                    // Equal to the tolerance fails, so a range error of 0 fails every axis.
-                    if (Math.Abs(rubricVlaue[i] - (tryVlaue[i])) < ErrorAllow)
+                    // Equal to the tolerance passes, so a range error of 0 passes an exact match.
+                    if (Math.Abs(rubricVlaue[i] - (tryVlaue[i])) <= ErrorAllow)
                     {
                         Count += 1;
 

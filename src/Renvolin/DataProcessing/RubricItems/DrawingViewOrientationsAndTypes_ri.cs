@@ -51,9 +51,9 @@ namespace Renvolin.DataProcessing.RubricItems
 
             if (doGrade_orientation_and_type)
             {
-                // Only the literal "0" counts as no requirement here, so a null or empty list
-                // still turns grading on. It then scores zero found out of zero to find.
-                bool hasRequirments = ru.DrawingNamedViewsRequiredNames != "0" || ru.DrawingViewTypesRequired != "0";
+                // A null, empty or "0" list is no requirement, as in GradeDrawingRotations and
+                // GradeDrawingTypes, so grading runs only when one list requires something.
+                bool hasRequirments = !new[] { null, "", "0" }.Contains(ru.DrawingNamedViewsRequiredNames) || !new[] { null, "", "0" }.Contains(ru.DrawingViewTypesRequired);
                 if (hasRequirments)
                 {
                     // This flag decides whether WriteGrade writes the three result cells or three
@@ -100,14 +100,13 @@ namespace Renvolin.DataProcessing.RubricItems
                 double score = 0;
                 if (ru.DrawingNamedViewsUsePartialCredit == 1)
                 {
-                    // If both required lists are empty, potentialViews is 0. Then 0/0 in double
-                    // gives NaN rather than throwing.
+                    // GradeFile grades only when a list requires something, so potentialViews is
+                    // at least 1 here.
                     score = ((100.0) * foundViews) / potentialViews;
                 }
                 else
                 {
-                    // Without partial credit it is all or nothing. Two empty lists give 0 == 0, so
-                    // this check scores 100.
+                    // Without partial credit it is all or nothing.
                     if (potentialViews == foundViews)
                     {
                         score = 100;
@@ -226,14 +225,13 @@ namespace Renvolin.DataProcessing.RubricItems
 
                 List<string> rotations = new List<string>();
 
-                // "0" passes this check and is passed on to be converted and shown as a name,
-                // unlike in the grading path.
-                if (ru.DrawingNamedViewsRequiredNames != null && ru.DrawingNamedViewsRequiredNames != string.Empty)
+                // "0" means no requirement, as in the grading path, so it is not shown as a name.
+                if (ru.DrawingNamedViewsRequiredNames != null && ru.DrawingNamedViewsRequiredNames != string.Empty && ru.DrawingNamedViewsRequiredNames != "0")
                 {
                     string[] rotationsAndTypes = DrwRotationsIntString_ToHumanString(ru.DrawingNamedViewsRequiredNames);
                     rotations.AddRange(rotationsAndTypes);
                 }
-                if (ru.DrawingViewTypesRequired != null && ru.DrawingViewTypesRequired != string.Empty)
+                if (ru.DrawingViewTypesRequired != null && ru.DrawingViewTypesRequired != string.Empty && ru.DrawingViewTypesRequired != "0")
                 {
                     string[] rotationsAndTypes = GwTypesIntString_ToHumanString(ru.DrawingViewTypesRequired);
                     rotations.AddRange(rotationsAndTypes);

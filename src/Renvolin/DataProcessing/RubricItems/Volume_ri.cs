@@ -29,11 +29,11 @@ namespace Renvolin.DataProcessing.RubricItems
             if (Convert.ToBoolean(ru.DoCompareVolume))
             {
                 fRubric.GradingVolume = true;
-                // Example: an allowance of 2% of 500 gives 10, so 509 passes and 510 fails because
-                // the comparison is strict.
+                // Example: an allowance of 2% of 500 gives 10, so 510 passes and 511 fails, and an
+                // allowance of 0% passes an exact match.
                 var errorToAlow = (ru.VolumeErrorAllowed / 100) * ru.Volume;
                 var percentOfGrade = ru.VolumePercentOfGrade;
-                if (Math.Abs(Convert.ToDouble(bestMatchFile.Volume - ru.Volume)) < errorToAlow)
+                if (Math.Abs(Convert.ToDouble(bestMatchFile.Volume - ru.Volume)) <= errorToAlow)
                 {
                     fRubric.volumeScore = 100;
                     re = Convert.ToDouble(percentOfGrade);
