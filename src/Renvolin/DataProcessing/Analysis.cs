@@ -36,18 +36,19 @@ namespace Renvolin.DataProcessing
             // Take care of starting up Solidworks and setting the setting for selections
             SolidworksManager gradingSolidworksManager = new SolidworksManager();
 
-            // Rubric items are analysed before any student file so each submission can be compared
-            // against them; their documents are then closed.
-            AnalyzeRubricItems(gradingSolidworksManager);
-            gradingSolidworksManager.CloseAllSWDocs();
-
-            // Take reference for Data Collection
-            int dataCollectionID = DBHelper.AddDataCollection();
-
-            #endregion Start Up
-            // START MAIN LOOP
+            // From here on, the finally below closes SOLIDWORKS whatever fails.
             try
             {
+                // Rubric items are analysed before any student file so each submission can be
+                // compared against them; their documents are then closed.
+                AnalyzeRubricItems(gradingSolidworksManager);
+                gradingSolidworksManager.CloseAllSWDocs();
+
+                // Take reference for Data Collection
+                int dataCollectionID = DBHelper.AddDataCollection();
+
+                #endregion Start Up
+                // START MAIN LOOP
                 // Individual files take priority; an assignment type outside both groups opens
                 // SOLIDWORKS but grades nothing.
                 if (GradingIndividualFiles())

@@ -418,9 +418,9 @@ namespace Renvolin.DataProcessing
             string test1 = b.ToString();
             b.Clear();
 
-            // Every column ends with a comma, so the number of commas equals the number of
-            // columns. For example, "A,B,C," splits into 4 parts, giving 3.
-            int ColumnCount = test1.Split(',').Length - 1;
+            // Every column moved one column right, so 3 columns leave excelColumn at 4, giving
+            // 3, whatever commas the names hold.
+            int ColumnCount = excelColumn - 1;
          
             // write one data row & one blank, for testing purposes
             excelRow = 1;
@@ -599,9 +599,9 @@ namespace Renvolin.DataProcessing
             {
                 WriteCell("Estimated Error for each comparison ( +- )");
 
-                // Skips 24 columns, one after the label cell, so the accuracy values start at
-                // column 26.
-                for (int i = 0; i < 24; i++)
+                // Moves past the 24 identity and core file columns (21 without the email and
+                // name columns), so the accuracy values start under the first rubric column.
+                for (int i = 0; i < (Configuration.IncludeStudentEmailFirstLastNameInRubric ? 24 : 21); i++)
                 {
                     MoveRight();
                 }
@@ -815,7 +815,9 @@ namespace Renvolin.DataProcessing
         // write to excel and to local string builder
         private void WriteCell(string v)
         {
-            b.Append(v);
+            // A value holding a comma, quote or line break is quoted for the CSV line, with its
+            // quotes doubled, so it stays one CSV cell.
+            b.Append(v != null && v.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0 ? "\"" + v.Replace("\"", "\"\"") + "\"" : v);
             ws.Cell(excelRow, excelColumn).Value = v;
         }
 

@@ -498,6 +498,9 @@ namespace Renvolin.DataProcessing
                 }
 
                 Feature swFeatureAddCoordinateSystem = (Feature)swModelDoc2.FeatureManager.InsertCoordinateSystem(false, false, false);
+                // The points are selected and the coordinate system made, so add-to-database mode
+                // is turned off again.
+                swModelDoc2.SetAddToDB(false);
                 string name;
                 string retval;
                 name = swFeatureAddCoordinateSystem.GetNameForSelection(out retval);
