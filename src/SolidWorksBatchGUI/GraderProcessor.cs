@@ -716,8 +716,8 @@ namespace SolidWorksBatchGUI
                     if (Convert.ToBoolean(ru.UsePerecentErrorForCenterOfMass))
                     {
                         // The tolerance scales with the size of the expected coordinate. When the
-                        // expected coordinate is 0, the allowed difference is 0, and because the
-                        // test below is strict (<) that axis can never match.
+                        // expected coordinate is 0, the allowed difference is 0, so only an exact
+                        // match passes that axis.
                         allowedDifferenceInLocation = Math.Abs(givenLocation[i] * percentErrorAllowed);
                     }
                     else
@@ -726,10 +726,10 @@ namespace SolidWorksBatchGUI
                     }
 
                     var difference = givenLocation[i] - studentLocation[i];
-                    // The comparison is strict, so a difference exactly equal to the allowance
-                    // fails. An axis that fails leaves its fRubric score at its default, and only
-                    // a matching axis sets it to 100.
-                    if (Math.Abs(difference) < allowedDifferenceInLocation)
+                    // A difference equal to the allowance passes, so an allowance of 0 passes an
+                    // exact match. An axis that fails leaves its fRubric score at its default, and
+                    // only a matching axis sets it to 100.
+                    if (Math.Abs(difference) <= allowedDifferenceInLocation)
                     {
                         export.WriteCellMoveRight("100");
                         numdim++;
@@ -959,8 +959,8 @@ namespace SolidWorksBatchGUI
             if (Convert.ToBoolean(ru.DoCompareVolume))
             {
                 // VolumeErrorAllowed is a percentage. For example, a volume of 1000 with 2 allowed
-                // gives a tolerance of 20, so a student volume of 985 passes and 1020 fails,
-                // because the test is strict.
+                // gives a tolerance of 20, so a student volume of 985 passes and 1021 fails; an
+                // allowance of 0 passes an exact match.
                 var volPercentErrorAccepted = Convert.ToDouble(ru.VolumeErrorAllowed) / 100d;
                 var weightOfVolumeGrade = Convert.ToDouble(ru.VolumePercentOfGrade);
 
@@ -968,7 +968,7 @@ namespace SolidWorksBatchGUI
 
                 //if the volume difference is close enough award the points allocated to that
                 double volumeDiff = Convert.ToDouble(bestMatchFile.Volume - ru.Volume);
-                if (Math.Abs(volumeDiff) < allowableVolumeError)
+                if (Math.Abs(volumeDiff) <= allowableVolumeError)
                 {
                     export.WriteCellMoveRight("100");
                     fRubric.volumeScore = 100;

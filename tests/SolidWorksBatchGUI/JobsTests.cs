@@ -204,13 +204,14 @@ namespace Tests.SolidWorksBatchGUI
             Assert.Equal(fx.Workbook, Assignment(fx.Hw4).PathToLastExport);
 
             // Analysis > Export Existing Saved Data: a new workbook from the stored data, here without
-            // the email and name columns and with a centre of mass tolerance of 2 % of each coordinate;
-            // Start is refused while it runs.
+            // the email and name columns, with a centre of mass tolerance of 2 % of each coordinate and
+            // no volume tolerance; Start is refused while it runs.
             RubricItemJoinFile item = Configuration.RubricItemsCombined.Single();
             int before = fx.Log.Count;
             Configuration.IncludeStudentEmailFirstLastNameInRubric = false;
             item.UsePerecentErrorForCenterOfMass = 1;
             item.CenterOfMassPercentErrorAllowed = 2;
+            item.VolumeErrorAllowed = 0;
             try
             {
                 fx.Run("exportExistingSavedDataToolStripMenuItem_Click", "startToolStripMenuItem_Click");
@@ -219,6 +220,7 @@ namespace Tests.SolidWorksBatchGUI
             {
                 Configuration.IncludeStudentEmailFirstLastNameInRubric = true;
                 item.UsePerecentErrorForCenterOfMass = 0;
+                item.VolumeErrorAllowed = 1;
                 fx.Form.dataBaseHelper.UpdateAssignmentInformation();
             }
             Assert.Contains("Garterel is already running. ", fx.Log.Skip(before));
@@ -234,6 +236,8 @@ namespace Tests.SolidWorksBatchGUI
                     Cell(workbook.Worksheet("RawData"), "Estimated Error for each comparison ( +- )", "Compare 'Bracket' Using File 'bracket.SLDPRT' "));
                 // Bob's centre of mass lies 5 mm off the item's 5 mm in Z, far outside 2 %.
                 Assert.Equal("0", Cell(workbook.Worksheet("File Grades"), "bob", "Center of Mass Z Check"));
+                // Alice's volume is the item's own, which passes with no tolerance too.
+                Assert.Equal("100", Cell(workbook.Worksheet("File Grades"), "alice", "Volume Check"));
             }
         }
 
