@@ -257,14 +257,14 @@ namespace Renvolin.Database
 
             try
             {
-                string createAssignment1_code;
+                string createRubricItemCode;
 
                // Rebuild pattern used throughout this file. Foreign keys are switched off,
                // RubricItem is copied to a temp table, dropped, recreated with the new columns and
                // defaults, and refilled. Switching the keys off is what lets the drop and recreate
                // run while other rows still reference RubricItem. Columns left out of the INSERT
                // list take the defaults declared here.
-               createAssignment1_code = @"PRAGMA foreign_keys = 0;
+               createRubricItemCode = @"PRAGMA foreign_keys = 0;
 
 CREATE TABLE sqlitestudio_temp_table AS SELECT *
                                           FROM RubricItem;
@@ -657,7 +657,7 @@ PRAGMA foreign_keys = 1;
                 // The whole script goes through a single ExecuteNonQuery. A statement that fails
                 // part way leaves the statements before it applied, and the catch below does not
                 // undo them.
-                cmd.CommandText = createAssignment1_code;
+                cmd.CommandText = createRubricItemCode;
                 cmd.ExecuteNonQuery();
 
                 // VACUUM rebuilds the file and gives back the pages freed by the dropped temp
@@ -708,7 +708,7 @@ PRAGMA foreign_keys = 1;
                 // Same rebuild as the other steps. The column lists in the INSERT and SELECT must
                 // match one to one by position. Any column present only in the new table takes the
                 // default declared in CREATE TABLE.
-                var createFileCode = @"PRAGMA foreign_keys = 0;
+                var createRubricItemCode = @"PRAGMA foreign_keys = 0;
 
 CREATE TABLE sqlitestudio_temp_table AS SELECT *
                                           FROM RubricItem;
@@ -979,7 +979,7 @@ PRAGMA foreign_keys = 1;
                 // The table rebuild runs before the view is recreated. The view below names the
                 // new columns, and creating it earlier would fail because those columns do not yet
                 // exist.
-                cmd.CommandText = createFileCode;
+                cmd.CommandText = createRubricItemCode;
                 cmd.ExecuteNonQuery();
 
                 // need to create the view 
@@ -1159,7 +1159,7 @@ CREATE VIEW RubricItemJoinFile AS
                 // Rebuilds RubricItem for version 17. Only the columns listed in the INSERT are
                 // carried over; every other column starts at its declared default for existing
                 // rows.
-                var createFileCode = @"PRAGMA foreign_keys = 0;
+                var createRubricItemCode = @"PRAGMA foreign_keys = 0;
 
 CREATE TABLE sqlitestudio_temp_table AS SELECT *
                                           FROM RubricItem;
@@ -1349,7 +1349,7 @@ CREATE INDEX [RubricItem.fk_comparisonTargets_files1_idx] ON RubricItem (
 
                 // The RubricItem rebuild runs before File is rebuilt. Each script turns foreign
                 // keys off at its start and back on at its end, so each one is self-contained.
-                cmd.CommandText = createFileCode;
+                cmd.CommandText = createRubricItemCode;
                 cmd.ExecuteNonQuery();
 
                 // add the hasInterference column to the File Table
@@ -1716,7 +1716,7 @@ namedRotation     INTEGER       DEFAULT NULL,
 
                 // Rebuilds Assignment to add ExportFeatureInformation. Existing assignments get
                 // the default of 1, because that column is not in the INSERT list.
-                var createvacationCode = @"PRAGMA foreign_keys = 0;
+                var createAssignmentCode = @"PRAGMA foreign_keys = 0;
 
 CREATE TABLE sqlitestudio_temp_table AS SELECT *
                                           FROM Assignment;
@@ -1768,7 +1768,7 @@ DROP TABLE sqlitestudio_temp_table;
 PRAGMA foreign_keys = 1;
 ";
 
-                cmd.CommandText = createvacationCode;
+                cmd.CommandText = createAssignmentCode;
                 cmd.ExecuteNonQuery();
 
 
@@ -2563,7 +2563,7 @@ CREATE VIEW FileAndStudentData AS
 
             // Recreates FileAndStudentData so that it also exposes File.ErrorMessage and
             // File.ErrorWhileCollectingData.
-            string createvacationCode = @"CREATE VIEW FileAndStudentData AS
+            string createFileAndStudentDataCode = @"CREATE VIEW FileAndStudentData AS
                 SELECT DataCollection.Assignment_Id,
                        DataCollection.IdDataCollection,
                        StudentFile.DataCollection_Id,
@@ -2598,7 +2598,7 @@ CREATE VIEW FileAndStudentData AS
                        Student ON StudentFile.Student_Id = Student.IdStudent
                        JOIN
                        File ON StudentFile.File_Id = File.IdFile;";
-                cmd.CommandText = createvacationCode;
+                cmd.CommandText = createFileAndStudentDataCode;
                 cmd.ExecuteNonQuery();
                 // The number is written only after the view is created. If creation fails, the
                 // file stays at 8 and this step is retried on every pass of the update loop.
@@ -2625,11 +2625,11 @@ CREATE VIEW FileAndStudentData AS
             {
 
                 // Adds three nullable Assignment columns. Existing rows get NULL in each.
-                string createvacationCode = @"ALTER TABLE Assignment ADD COLUMN CheckIfLate INTEGER;
+                string addLateCheckColumnsCode = @"ALTER TABLE Assignment ADD COLUMN CheckIfLate INTEGER;
                                         alter table Assignment add column AssignmentDueDate datetime;
                                          alter table Assignment add column LatePenaltyPercentage DOUBLE;
                                        ";
-                cmd.CommandText = createvacationCode;
+                cmd.CommandText = addLateCheckColumnsCode;
                 cmd.ExecuteNonQuery();
                 // Only the success path writes 8. A failed ALTER leaves the number at 7, and the
                 // step repeats until the loop counter stops it.
