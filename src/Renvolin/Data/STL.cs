@@ -93,7 +93,7 @@ namespace Renvolin.Data
 
             for (int i = 0; i < numpointTouse; i++)
             {
-                double randomNumber = (double)rnd.NextDouble() * runnningAreaTotal;//generate random number between 0 and total area
+                double randomNumber = rnd.NextDouble() * runnningAreaTotal;//generate random number between 0 and total area
 
                 // Areas 2, 3, 5 give stored totals 0, 2, 5. A draw of 3 finds index 2, and the
                 // decrement picks triangle 1. The first total is 0 and the draw is never negative,

@@ -122,13 +122,13 @@ namespace Renvolin.Data
 
             int RandomErrorIndex = 0;
             int MaxRandomError = 3;
-            Vector3 pocket = null;
+            Vector3 point = null;
             while (!foundTriangle)
             {
-                pocket = new Vector3((float)(u.X * nextDouble1 + v.X * nextDouble2 + p1.X),
-                                     (float)(u.Y * nextDouble1 + v.Y * nextDouble2 + p1.Y),
-                                     (float)(u.Z * nextDouble1 + v.Z * nextDouble2 + p1.Z));
-                Vector3 w = Vector3.subtract(pocket, p1);
+                point = new Vector3((float)(u.X * nextDouble1 + v.X * nextDouble2 + p1.X),
+                                    (float)(u.Y * nextDouble1 + v.Y * nextDouble2 + p1.Y),
+                                    (float)(u.Z * nextDouble1 + v.Z * nextDouble2 + p1.Z));
+                Vector3 w = Vector3.subtract(point, p1);
 
                 double uu = Vector3.dotproduct(u, u);
                 double uv = Vector3.dotproduct(u, v);
@@ -179,14 +179,14 @@ namespace Renvolin.Data
                             double yInvg = p1.Y + p2.Y + p3.Y;
                             double zInvg = p1.Z + p2.Z + p3.Z;
 
-                            pocket = new Vector3((float)(xInvg / 3), (float)(yInvg / 3), (float)(zInvg / 3));
-                            return pocket;
+                            point = new Vector3((float)(xInvg / 3), (float)(yInvg / 3), (float)(zInvg / 3));
+                            return point;
                         }
                         RandomErrorIndex++;
                     }
                 }
             }
-            return pocket;
+            return point;
         }
 
     }
