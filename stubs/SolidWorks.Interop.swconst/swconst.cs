@@ -62,9 +62,7 @@ namespace SolidWorks.Interop.swconst
     public enum swUserPreferenceToggle_e
     {
         swSTLDontTranslateToPositive = 71,
-        swSTLComponentsIntoOneFile = 72,
-        // Not a SolidWorks name: the older code sets it where the newer code sets 71.
-        swSaveAsCoordinateSystem = 71
+        swSTLComponentsIntoOneFile = 72
     }
 
     public enum swUserPreferenceStringValue_e

@@ -218,7 +218,7 @@ namespace Renvolin.DataProcessing
                             SolidworksManager.swApp.SetUserPreferenceToggle((int)swUserPreferenceToggle_e.swSTLComponentsIntoOneFile, true);
                             bool status = SolidworksManager.swApp.SetUserPreferenceIntegerValue((int)swUserPreferenceIntegerValue_e.swSTLQuality, (int)swSTLQuality_e.swSTLQuality_Coarse);
                             ModelDocExtension swModelDocExt;
-                            swModelDocExt = (ModelDocExtension)swModelDoc2.Extension;
+                            swModelDocExt = swModelDoc2.Extension;
                             int longStatus = 0;
                             int longWarnings = 0;
 
@@ -510,7 +510,7 @@ namespace Renvolin.DataProcessing
                     string tempDirPath = Configuration.RootPath;
                     string path = Path.Combine(tempDirPath, nameOfFile);
                     ModelDocExtension swModelDocExt;
-                    swModelDocExt = (ModelDocExtension)swModelDoc2.Extension;
+                    swModelDocExt = swModelDoc2.Extension;
                     int longstatus = 0;
                     int longwarnings = 0;
                     swModelDocExt.SaveAs(path, (int)swSaveAsVersion_e.swSaveAsCurrentVersion, (int)swSaveAsOptions_e.swSaveAsOptions_Silent, null, ref longstatus, ref longwarnings);
@@ -525,7 +525,7 @@ namespace Renvolin.DataProcessing
                         (int)swUserPreferenceStringValue_e.swFileSaveAsCoordinateSystem,
                         (int)swUserPreferenceOption_e.swDetailingNoOptionSpecified,
                         name);
-                SolidworksManager.swApp.SetUserPreferenceToggle((int)swUserPreferenceToggle_e.swSaveAsCoordinateSystem, true);
+                SolidworksManager.swApp.SetUserPreferenceToggle((int)swUserPreferenceToggle_e.swSTLDontTranslateToPositive, true);
             }
         }
     }

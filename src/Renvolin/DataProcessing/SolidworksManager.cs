@@ -345,13 +345,12 @@ namespace Renvolin.DataProcessing
             swApp.CloseAllDocuments(true);
         }
 
-        public swUnitSystem_e GetUnitsOfFile(ModelDoc2 swModelDoc2, SWFile swFileSensor)
+        public swUnitSystem_e GetUnitsOfFile(ModelDoc2 swModelDoc2, SWFile swFile)
         {
             int docSpecificUnits = (int)swUserPreferenceIntegerValue_e.swUnitSystem;
-            int isSavInDocInfo = 0;      //if 1, is saved <document>_<ID>_DocInfo.txt file
-            swFileSensor.Units = (swUnitSystem_e)swModelDoc2.Extension.GetUserPreferenceInteger(docSpecificUnits, isSavInDocInfo);
+            swFile.Units = (swUnitSystem_e)swModelDoc2.Extension.GetUserPreferenceInteger(docSpecificUnits, (int)swUserPreferenceOption_e.swDetailingNoOptionSpecified);
 
-            return swFileSensor.Units;
+            return swFile.Units;
         }
 
         private void SendUserErrorInRubricMessage(string filepath, int errors = -1)
@@ -396,7 +395,7 @@ namespace Renvolin.DataProcessing
 
         private void ProcessSWConfig_UseCurrentConfig(ModelDoc2 swModelDoc2, SWFile swFile, ConfigurationOptions_e selectedconfig)
         {
-            ConfigurationManager swConfigMgr = (ConfigurationManager)swModelDoc2.ConfigurationManager;
+            ConfigurationManager swConfigMgr = swModelDoc2.ConfigurationManager;
             if (swConfigMgr != null)
             {
                 Configuration swConfig = swConfigMgr.ActiveConfiguration;
@@ -553,7 +552,7 @@ namespace Renvolin.DataProcessing
         internal int GetAssemblyMatesInMateGroup(ModelDoc2 swModelDoc2, SWFile swFile, Feature swParentFeature)
         {
             Feature swFeat = null;
-            swFeat = (Feature)swParentFeature.IGetFirstSubFeature();
+            swFeat = swParentFeature.IGetFirstSubFeature();
 
             int count = 0;
             while (swFeat != null)
@@ -707,29 +706,22 @@ namespace Renvolin.DataProcessing
 
             AddAlignedCoordinateSystemToSWFile(swModelDoc2, swFile);
 
-            int SWHostOpenDocBoolExportSetting = 72;
-            swApp.SetUserPreferenceToggle(SWHostOpenDocBoolExportSetting, true);
+            swApp.SetUserPreferenceToggle((int)swUserPreferenceToggle_e.swSTLComponentsIntoOneFile, true);
 
             //add new coordinate system to file as per: 
             //https://help.solidworks.com/2019/English/api/sldworksapiprogguide/Exporting_Data/Saving_a_File_by_Using_the_Aligned_Coordinate_System_Option.htm?id=3239e16bae4448358f160695fa202328#Pg1
 
-            //change the setting so that the saved file uses the new coordinate system
-            //#define swExportDataAlignCoordinate 78
-            //  #define swExportDataCoordinateAlignByCustom 2
+            //save the STL at fine quality
+            swApp.SetUserPreferenceIntegerValue((int)swUserPreferenceIntegerValue_e.swSTLQuality, (int)swSTLQuality_e.swSTLQuality_Fine);
 
-            int SWHostOpenDocIntAlignCoordinate = 78; // (Integer)  Aligns the coordinates if true; 0 if false (swExportDataAlignCoordinate)
-            int SWHostOpenDocIntSelectedIndex = 2; // (Integer)  Index of selected coordinate (swExportDataCoordinateAlignByCustom)
-            swApp.SetUserPreferenceIntegerValue(SWHostOpenDocIntAlignCoordinate , SWHostOpenDocIntSelectedIndex);
-
-            int SWHostOpenDocIntBad = 0;
-            int SWHostOpenDocIntIref = 0;
+            int errors = 0;
             int longWarning_thatWeIGNORE = 0;
             swModelDoc2.Extension.SaveAs(
                 newFilePath,
-            /*version*/    SWHostOpenDocIntBad,
+            /*version*/    (int)swSaveAsVersion_e.swSaveAsCurrentVersion,
             /*save opt*/    (int)swSaveAsOptions_e.swSaveAsOptions_Silent,
                         null,
-                       ref SWHostOpenDocIntIref,
+                       ref errors,
                        ref longWarning_thatWeIGNORE);
 
 
@@ -745,7 +737,7 @@ namespace Renvolin.DataProcessing
                 var debugString = new StringBuilder();
 
                 //load coordinate center and perpendicular system directions as points
-                SketchManager swSketchManager = (SketchManager)swModelDoc2.SketchManager;  //used to make points
+                SketchManager swSketchManager = swModelDoc2.SketchManager;  //used to make points
                 swSketchManager.Insert3DSketch(true);
                 swModelDoc2.SetAddToDB(true);  //required else sketch points don't select properly
 
@@ -843,16 +835,13 @@ namespace Renvolin.DataProcessing
 
         private static void SetCoordinateSystemToUseWhenSaving(ModelDoc2 swModelDoc2, string name)
         {
-            int SWHostOpenDocIntAlignCoordinate = 16;
-
             swModelDoc2.Extension.SetUserPreferenceString(
-                SWHostOpenDocIntAlignCoordinate,
+                (int)swUserPreferenceStringValue_e.swFileSaveAsCoordinateSystem,
                 (int)swUserPreferenceOption_e.swDetailingNoOptionSpecified,
                 name);
 
-            //turn on using the user settings for saving
-            int SWHostOpenDocBoolUserSetting = 71; //(Boolean)  True to use settings when saving; false otherwise (swSTLExportUserDefinedValues)
-            swApp.SetUserPreferenceToggle(SWHostOpenDocBoolUserSetting, true);
+            //keep the STL in that coordinate system: do not move it into positive space
+            swApp.SetUserPreferenceToggle((int)swUserPreferenceToggle_e.swSTLDontTranslateToPositive, true);
         }
 
         private static string COM_toString(SWFile swFile)
@@ -959,7 +948,7 @@ namespace Renvolin.DataProcessing
             int err = 0;
             int warn = 0;
 
-            ModelDoc2 swModelDoc2 = (ModelDoc2)swApp.OpenDoc6(path, (int)swDocumentTypes_e.swDocPART,
+            ModelDoc2 swModelDoc2 = swApp.OpenDoc6(path, (int)swDocumentTypes_e.swDocPART,
                 (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref err, ref warn);
 
             string[] configurationNames = (string[])swModelDoc2.GetConfigurationNames();
