@@ -151,7 +151,7 @@ namespace Renvolin.DataProcessing
                         ;
 
                 // ignore any value greater than 30 days, because many unclosed files will bork the stats 
-                double ThreeMonths
+                double thirtyDaysInMinutes
                     = 
                     TimeSpan.FromDays(30)
                               .TotalMinutes
@@ -161,7 +161,7 @@ namespace Renvolin.DataProcessing
                 // Only the statistics leave out these long spans. The flagging loop below still
                 // checks every file against the threshold.
                 editTimeSpans = 
-                    editTimeSpans.Where(minutes => minutes < ThreeMonths)
+                    editTimeSpans.Where(minutes => minutes < thirtyDaysInMinutes)
                                  .ToList()
                                 ;
 
@@ -451,7 +451,7 @@ namespace Renvolin.DataProcessing
         {
 
             // Create a double to store the minutes
-            double ticks = 0;
+            double totalMinutes = 0;
 
             // Iterate through each DateTime in the list
             for (int i = 0; i < collection.Count(); i++)
@@ -466,18 +466,18 @@ namespace Renvolin.DataProcessing
 
                 // Each date is summed as minutes since DateTime.MinValue. A null entry converts to
                 // MinValue and adds 0 minutes, but it still counts in the divisor.
-                ticks += tempVariable.TotalMinutes;
+                totalMinutes += tempVariable.TotalMinutes;
             }
 
             // Calculate the average minutes for the collection
-            double averageTicks = ticks / collection.Count();
+            double averageMinutes = totalMinutes / collection.Count();
 
             // Create a new DateTime based off the average minutes
             DateTime DateTimeUsingOrdinal = DateTime.MinValue;
 
             // For example, dates at 1,000 and 3,000 minutes average to 2,000 minutes, so the
             // result is MinValue plus 2,000 minutes.
-            return DateTimeUsingOrdinal.AddMinutes(averageTicks);
+            return DateTimeUsingOrdinal.AddMinutes(averageMinutes);
         }
 
         /// <summary>

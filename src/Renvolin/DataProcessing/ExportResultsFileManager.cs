@@ -415,7 +415,7 @@ namespace Renvolin.DataProcessing
             colNames.Add(cell);
 
             // we need to figure out how many columns there are
-            string test1 = b.ToString();
+            string columnNames = b.ToString();
             b.Clear();
 
             // Every column moved one column right, so 3 columns leave excelColumn at 4, giving
@@ -434,7 +434,7 @@ namespace Renvolin.DataProcessing
             MoveDown();
             // The saved header text is put back into the builder and flushed as the second CSV
             // line. This reproduces row 2 without writing the worksheet cells again.
-            b.Append(test1);
+            b.Append(columnNames);
              MoveDown();
 
             return colNames;

@@ -568,10 +568,10 @@ namespace Renvolin.DataProcessing
                         export.WriteCellMoveRight(message);
                         export.MoveDown();
                         // The student ID is converted to int for the lookup. Only idFile is used,
-                        // and tempPath is ignored. No blank row separates one student's group from
+                        // and savedByName is ignored. No blank row separates one student's group from
                         // the next.
                         var files = cheat.db.GetFilesForThisStudent(Convert.ToInt32(item));
-                        foreach (var (idFile, tempPath) in files)
+                        foreach (var (idFile, savedByName) in files)
                         {
                             FindTheFileWriteMoveDown(idFile, allFiles, export);
                         }

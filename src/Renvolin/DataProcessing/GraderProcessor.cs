@@ -164,7 +164,7 @@ namespace Renvolin.DataProcessing
             //  1a) for the idrubricitem and idstudent file that corresponds to this value, populate the FilledOutRubricitemscore and add it to the list
             //  1b) prune this list by removing the rubricItem and StudentFile
 
-            List<(double? d1AbsError, long idRubricItem, long idStudentFile, long idStudent, long? fileType)> d1CandidateFiles =
+            List<(double? d1Score, long idRubricItem, long idStudentFile, long idStudent, long? fileType)> d1CandidateFiles =
                db.GetCandidateFilesToGrade(currentStudentFileScores.idStudent, fileType);
 
             if(d1CandidateFiles.Count == 0)
@@ -188,14 +188,14 @@ namespace Renvolin.DataProcessing
                 }
 
                 //1) find the max d1
-                double? maxD1 = (from a in d1CandidateFiles select a.d1AbsError).Max();
+                double? maxD1 = (from a in d1CandidateFiles select a.d1Score).Max();
                 // When several candidates tie on the highest value, the first one in the list is
                 // used.
-                var max = from a in d1CandidateFiles where a.d1AbsError == maxD1 select a;
+                var max = from a in d1CandidateFiles where a.d1Score == maxD1 select a;
 
                 //  1a)for the idrubricitem and idstudent file that corresponds to this value, populate the FilledOutRubricitemscore and add it to the list
                 var first = max.First();
-                double? MaxD1 = first.d1AbsError;
+                double? MaxD1 = first.d1Score;
                 long idRubricItemForMax = first.idRubricItem;
                 long idStudentFileForMax = first.idStudentFile;
 

@@ -62,7 +62,7 @@ namespace Renvolin.Database
         /// The shape scores of one student's files of one type against the active rubric items of the
         /// same type in the selected assignment: each pairing a file and a rubric item can be graded by.
         /// </summary>
-        internal List<(double? d1AbsError, long idRubricItem, long idStudentFile, long idStudent, long? fileType)> GetCandidateFilesToGrade(long idStudent, int fileType)
+        internal List<(double? d1Score, long idRubricItem, long idStudentFile, long idStudent, long? fileType)> GetCandidateFilesToGrade(long idStudent, int fileType)
         {
             return (from d in db.StudentFile_has_RubricItemData
                     join f in db.FileAndStudentDatas on d.StudentFile_Id equals f.IdStudentFile

@@ -190,8 +190,8 @@ namespace Renvolin.DataProcessing.RubricItems
                 foreach (var rotation in requiredViewRotations)
                 {
                     // The entry is parsed as an integer code and compared with namedRotation.
-                    long rotationIsAChar = Convert.ToInt32(rotation);
-                    var numberOfViewWithRotationFound = drawingViewsInFile.Where(x => x.namedRotation == rotationIsAChar).Count();
+                    long requiredRotation = Convert.ToInt32(rotation);
+                    var numberOfViewWithRotationFound = drawingViewsInFile.Where(x => x.namedRotation == requiredRotation).Count();
                     //Grade
                     if (GradeUsingEquation(numberOfViewWithRotationFound, 0, EquationTypes_e.greaterThan))
                     {
@@ -199,7 +199,7 @@ namespace Renvolin.DataProcessing.RubricItems
                     }
                     else
                     {
-                        incorrect_drawingRotations.Add(rotationIsAChar);
+                        incorrect_drawingRotations.Add(requiredRotation);
                     }
                 }
                 //Set incorrect...
