@@ -155,11 +155,11 @@ namespace Renvolin.ConfigurationNS
 
         public const bool Test_Theta_Angle_D1_Analysis = false;
 
-        public const double maxAngle = 6.283185307179586;
+        public const double maxAngle = 2 * Math.PI;
 
         public const int num_angle_bins = 360;
 
-        public const double angle_bin_increment = 0.017453292519943295;
+        public const double angle_bin_increment = maxAngle / num_angle_bins;
 
         public const bool exportAngleData = false;
 
@@ -755,7 +755,7 @@ namespace Renvolin.ConfigurationNS
                 {
                     bool doonlyShowFeaturesAfterTheOrigin = Convert.ToBoolean(dataCollection.DoOnlyShowFeaturesAfterTheOrigin);
                     bool doRegEx = Convert.ToBoolean(dataCollection.UseRegularExpressionUsernameExtraction);
-                    string regExText = (string)dataCollection.RegularExpressionSyntax;
+                    string regExText = dataCollection.RegularExpressionSyntax;
 
                     if (regExText == null || regExText == "")
                     {

@@ -36,7 +36,7 @@ namespace Renvolin.ConfigurationNS {
         static Status validRootFolder = Status.warning;
 
         /// <summary>
-        /// Never read in the code shown; the brushes come from GWStyleBrushes instead.
+        /// Never read; the brushes come from GWStyleBrushes instead.
         /// </summary>
         static Color errorColor = Color.FromScRgb(0.8f, 255f / 255f, 140f / 255f, 0f / 255f);
         #endregion

@@ -27,8 +27,7 @@ namespace Renvolin.Windows
             }
              
             // Convert.ToInt32 accepts the boxed long, which a direct enum cast would not.
-            EquationTypes_e variableNameSequenceConverted = (EquationTypes_e)System.Convert.ToInt32(value);
-            return variableNameSequenceConverted;
+            return (EquationTypes_e)System.Convert.ToInt32(value);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
