@@ -84,7 +84,7 @@ namespace SolidWorksBatchGUI {
                             // An assembly is first saved as a temporary part so it can be reopened
                             // as a part and exported as a single body.
                             if (s.type == swDocumentTypes_e.swDocASSEMBLY) {
-                                swModelDoc = (ModelDoc2)SWGrader.swApp.OpenDoc6(fileComp.filePath, (int)swDocumentTypes_e.swDocASSEMBLY, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref openDocsError, ref openDocsWarning);
+                                swModelDoc = SWGrader.swApp.OpenDoc6(fileComp.filePath, (int)swDocumentTypes_e.swDocASSEMBLY, (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref openDocsError, ref openDocsWarning);
                                 var filenameloop = "temp" + i + ".sldprt";
                                 var tempPathToCompareFile = Path.Combine(Configuration.appDataFolderPath, filenameloop);
                                 swModelDoc.SaveAs(tempPathToCompareFile);
@@ -95,17 +95,17 @@ namespace SolidWorksBatchGUI {
                             }
                             // The model is reopened from the path the export uses, so the saved
                             // STL comes from that file.
-                            swCompareModeldoc = (ModelDoc2)SWGrader.swApp.OpenDoc6(pathToTargetStl, (int)swDocumentTypes_e.swDocPART,
+                            swCompareModeldoc = SWGrader.swApp.OpenDoc6(pathToTargetStl, (int)swDocumentTypes_e.swDocPART,
                                 (int)swOpenDocOptions_e.swOpenDocOptions_Silent, "", ref openDocsError, ref openDocsWarning);//insuring that we saved the correct file b4 saving as stl ("filename.STL").
                             string filename = "temp" + i + ".stl";
                             var tempPathToCompareStlFile = Path.Combine(Configuration.appDataFolderPath, filename);
-                            bool optionResult = SWGrader.swApp.SetUserPreferenceIntegerValue((int)swUserPreferenceIntegerValue_e.swSTLQuality, (int)swStlQuality_e.swSTLQuality_Fine);
+                            bool optionResult = SWGrader.swApp.SetUserPreferenceIntegerValue((int)swUserPreferenceIntegerValue_e.swSTLQuality, (int)swSTLQuality_e.swSTLQuality_Fine);
 
                             //calc mass properties of part, which are used to align its coordinate system.
-                            bool showProps = false;
+                            bool isAssembly = false;
                             var swfile = new SWFile();
                             swfile.type = swDocumentTypes_e.swDocPART;
-                            swfile.GetMassProperties(swCompareModeldoc, showProps);
+                            swfile.GetMassProperties(swCompareModeldoc, isAssembly);
                             // The mass properties must be read before the aligned coordinate
                             // system is added, because the system is built from the centre of mass
                             // and the principal axes.
@@ -197,7 +197,7 @@ namespace SolidWorksBatchGUI {
         /// <summary>
         /// This returns the squared deviation of a distance from the reference's mean distance.
         /// </summary>
-        double es(double val) {
+        double SquaredDeviationFromMeanDistance(double val) {
             return (val - averageDistanceFromCentroidToSurface) * (val - averageDistanceFromCentroidToSurface);
         }
 
@@ -236,7 +236,7 @@ namespace SolidWorksBatchGUI {
                             AddAlignedCoordinateSystemToSWFile(swModelDoc2, swFile);
 
                             SWGrader.swApp.SetUserPreferenceToggle((int)swUserPreferenceToggle_e.swSTLComponentsIntoOneFile, true);
-                            bool optionResult = SWGrader.swApp.SetUserPreferenceIntegerValue((int)swUserPreferenceIntegerValue_e.swSTLQuality, (int)swStlQuality_e.swSTLQuality_Fine);
+                            bool optionResult = SWGrader.swApp.SetUserPreferenceIntegerValue((int)swUserPreferenceIntegerValue_e.swSTLQuality, (int)swSTLQuality_e.swSTLQuality_Fine);
                             swModelDoc2.SaveAs(stlpath);
                             stlFile2 = new STL();
                             stlFile2.Load(stlpath);
@@ -436,7 +436,7 @@ namespace SolidWorksBatchGUI {
                         4. use it as the coordinate system for saving as stl
                 */
 
-                var outputStr87 = new StringBuilder();
+                var debugOutput = new StringBuilder();
 
                 SketchManager swSketchManager = swModelDoc2.SketchManager;
 
@@ -449,7 +449,7 @@ namespace SolidWorksBatchGUI {
 
                 SketchPoint CoMassPoint = swSketchManager.CreatePoint(swFile.centerOfMassX, swFile.centerOfMassY, swFile.centerOfMassZ);
                 if (Configuration.debugMode) {
-                    outputStr87.AppendLine("CoMass = " + swFile.centerOfMassX + " " + swFile.centerOfMassY + " " + swFile.centerOfMassZ);
+                    debugOutput.AppendLine("CoMass = " + swFile.centerOfMassX + " " + swFile.centerOfMassY + " " + swFile.centerOfMassZ);
                 }
                 //make three other points that represent the 3 principle axis inertias.
                 List<SketchPoint> PrincipleAxisInertiaPoints = new List<SketchPoint>();
@@ -464,7 +464,7 @@ namespace SolidWorksBatchGUI {
                     PrincipleAxisInertiaPoints.Add(newPoint);
 
                     if (Configuration.debugMode) {
-                        outputStr87.AppendLine("End Point #  " + i + " x " + endPointx + " y " + endPointy + " z " + endPointz);
+                        debugOutput.AppendLine("End Point #  " + i + " x " + endPointx + " y " + endPointy + " z " + endPointz);
                     }
                 }
                 swSketchManager.Insert3DSketch(true);
@@ -475,7 +475,7 @@ namespace SolidWorksBatchGUI {
                 // Any old selection is cleared so that only the marked points feed the new
                 // coordinate system.
                 swModelDoc2.ClearSelection2(true);
-                SelectData swSelectData = (SelectData)swSelectionMgr.CreateSelectData();
+                SelectData swSelectData = swSelectionMgr.CreateSelectData();
                 swModelDoc2.SetAddToDB(true);
 
                 bool boolstatus = false;
@@ -490,7 +490,7 @@ namespace SolidWorksBatchGUI {
 
                 if (boolstatus == false) {
                     Console.WriteLine("point selection error");
-                    outputStr87.AppendLine("point selection error");
+                    debugOutput.AppendLine("point selection error");
 
                 }
 
@@ -500,7 +500,7 @@ namespace SolidWorksBatchGUI {
                     boolstatus = PrincipleAxisInertiaPoints[i].Select4(true, swSelectData);
                     if (boolstatus == false) {
                         Console.WriteLine(" axis selection error " + i);
-                        outputStr87.AppendLine(" axis selection error " + i);
+                        debugOutput.AppendLine(" axis selection error " + i);
                     }
 
                 }
@@ -511,16 +511,16 @@ namespace SolidWorksBatchGUI {
                 // Get updated name in case SOLIDWORKS appended a number to make the name unique 
                 string coordsysName = nextCoordSys.GetNameForSelection(out string name);
                 Console.WriteLine("coordinate system name " + coordsysName);
-                outputStr87.AppendLine("coordinate system name " + coordsysName);
+                debugOutput.AppendLine("coordinate system name " + coordsysName);
 
                 if (Configuration.debugMode) {
-                    var filename87 = swFile.userName + "_" + swFile.fileNumForFolder + ".sldprt";
-                    var tempPathToStlFile = Path.Combine(Configuration.rootPath, filename87);
-                    bool status = swModelDoc2.SaveAs(tempPathToStlFile);
+                    var debugPartFileName = swFile.userName + "_" + swFile.fileNumForFolder + ".sldprt";
+                    var debugPartPath = Path.Combine(Configuration.rootPath, debugPartFileName);
+                    bool status = swModelDoc2.SaveAs(debugPartPath);
 
-                    var filename97 = swFile.userName + "_" + swFile.fileNumForFolder + "debug.txt";
-                    var tempPathToStlFile97 = Path.Combine(Configuration.rootPath, filename97);
-                    File.WriteAllText(tempPathToStlFile97, outputStr87.ToString());
+                    var debugTextFileName = swFile.userName + "_" + swFile.fileNumForFolder + "debug.txt";
+                    var debugTextPath = Path.Combine(Configuration.rootPath, debugTextFileName);
+                    File.WriteAllText(debugTextPath, debugOutput.ToString());
                 }
                 // The STL export will use this coordinate system. The next setting stops the mesh
                 // from being shifted into positive space, so the origin stays at the centre of

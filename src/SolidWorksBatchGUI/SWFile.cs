@@ -85,7 +85,7 @@ namespace SolidWorksBatchGUI
             }
             // GetFileType returns 1 for any extension it does not recognise, so only part,
             // assembly, drawing and STL files reach the grader.
-            if (this.GetFileType() == 1)
+            if (this.GetFileType() == SWFileType.Invalid)
             {
                 errormessages.Add("Not a SOLIDWORKS  file");
                 doNotAddToDB = true;
@@ -133,7 +133,7 @@ namespace SolidWorksBatchGUI
                 // STL files keep type swDocNONE and are told apart only by isSTLfile.
                 isSTLfile = true;
             }
-            else { Console.WriteLine("Not a valid extension type: " + fileExtension); return 1; }
+            else { Console.WriteLine("Not a valid extension type: " + fileExtension); return SWFileType.Invalid; }
             return 0;
         }
         /// <summary>
@@ -182,7 +182,7 @@ namespace SolidWorksBatchGUI
         internal void GetMassProperties(ModelDoc2 swModelDoc2prt, bool isAssembly)
         {
             swModelDoc2prt.ForceRebuild3(false);
-            MassProperty swMassProp2 = (MassProperty)swModelDoc2prt.Extension.CreateMassProperty();
+            MassProperty swMassProp2 = swModelDoc2prt.Extension.CreateMassProperty();
             // Document units are used when configured; otherwise system units are used.
             if (Configuration.usedocumentUnits == true)
             {

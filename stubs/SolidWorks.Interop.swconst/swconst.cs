@@ -81,13 +81,6 @@ namespace SolidWorks.Interop.swconst
         swSTLQuality_Fine = 2
     }
 
-    // The same enum in the spelling the older program uses.
-    public enum swStlQuality_e
-    {
-        swSTLQuality_Coarse = 1,
-        swSTLQuality_Fine = 2
-    }
-
     public enum swSaveAsOptions_e
     {
         swSaveAsOptions_Silent = 1

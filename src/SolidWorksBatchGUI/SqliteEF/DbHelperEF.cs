@@ -8,6 +8,7 @@ using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using SolidWorks.Interop.swconst;
 using SolidWorksBatchGUI.Grading;
 
 namespace SolidWorksBatchGUI.SqliteEF
@@ -564,7 +565,7 @@ namespace SolidWorksBatchGUI.SqliteEF
                     lastname = student.LastName
                 };
 
-                foreach (int fileType in new[] { 2, 1 })
+                foreach (int fileType in new[] { (int)swDocumentTypes_e.swDocASSEMBLY, (int)swDocumentTypes_e.swDocPART })
                 {
                     List<FileAndStudentData> studentFiles = files.Where(a => a.IdStudent == idStudent && a.TypeSW == fileType && a.ErrorWhileCollectingData != 1).ToList();
                     List<RubricItemJoinFile> rubricItems = ruList.Where(a => a.TypeSW == fileType).ToList();
