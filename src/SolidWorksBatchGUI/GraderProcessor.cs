@@ -625,15 +625,15 @@ namespace SolidWorksBatchGUI
                 // Features with FullDefined 0 are dropped first. Of the rest, any value other than
                 // 3 fails the whole sketch check, and its message is collected.
                 List<Feature> sketchList = featureList.Where(aa => aa.FullDefined != 0).ToList();
-                List<Feature> sketchListAbout2short = sketchList.Where(aa => aa.FullDefined != 3).ToList();
+                List<Feature> problemSketches = sketchList.Where(aa => aa.FullDefined != 3).ToList();
 
                 // Sketch scoring is all or nothing: 100 when no listed sketch fails, otherwise 0,
                 // whatever the number of bad sketches.
-                if (sketchListAbout2short.Count > 0)
+                if (problemSketches.Count > 0)
                 {
                     sketchScore = 0;
                     // "0 is underdefined; 2 is overdefined; 3 is fully defined",
-                    foreach (var sketch in sketchListAbout2short)
+                    foreach (var sketch in problemSketches)
                     {
                         string message = export.GenerateNotFullyDefinedSketchMessage(sketch);
                         sbSketches.Append(message);

@@ -123,21 +123,21 @@ namespace SolidWorksBatchGUI
             {
                 // The value stays -1 when the argument is not a number, so auto-run does not
                 // start.
-                int solidworks = -1;
+                int autoRunValue = -1;
                 try
                 {
-                    solidworks = Convert.ToInt32(args[2]);
+                    autoRunValue = Convert.ToInt32(args[2]);
                 }
                 catch (Exception ex)
                 {
                     Invoke(updateStatusD, "Error reading 2nd command line arg " + ex.Message);
                 }
 
-                Invoke(updateStatusD, @"Auto Run value = " + solidworks);
+                Invoke(updateStatusD, @"Auto Run value = " + autoRunValue);
 
                 // Start refuses to run while backgroundWorker2 reads the license, so collection
                 // starts when that worker completes.
-                autoRun = solidworks == 1;
+                autoRun = autoRunValue == 1;
 
 
             }
@@ -199,7 +199,7 @@ namespace SolidWorksBatchGUI
             Configuration.preAnalysisStage = false;
 
             // Every student and file stored in this run is tied to this data collection id.
-            int dataCollectionIDincrementer = dataBaseHelper.InsertDataCollection();
+            int dataCollectionID = dataBaseHelper.InsertDataCollection();
 
             DateTime startTime = DateTime.Now;
 
@@ -231,16 +231,16 @@ namespace SolidWorksBatchGUI
                             string owner = string.Empty;
                             // Every file here is passed 1, unlike folder mode, where the count
                             // grows per student.
-                            int assemblyrootfeaturecount = 1;
-                            SWFile swf = new SWFile(filepath, grader, null, assemblyrootfeaturecount);
+                            int fileNumForFolder = 1;
+                            SWFile swf = new SWFile(filepath, grader, null, fileNumForFolder);
 
                             // A file flagged doNotAddToDB creates no student row, and the owner
                             // logged below stays empty.
                             if (swf != null && swf.doNotAddToDB == false)
                             {
                                 owner = swf.userName;
-                                int studentDBref = dataBaseHelper.AddStudent(dataCollectionIDincrementer, owner);
-                                dataBaseHelper.AddStudentFileAndFeatures(swf, studentDBref, dataCollectionIDincrementer);
+                                int studentDBref = dataBaseHelper.AddStudent(dataCollectionID, owner);
+                                dataBaseHelper.AddStudentFileAndFeatures(swf, studentDBref, dataCollectionID);
                             }
 
                             Invoke(updateStatusD, owner);
@@ -303,7 +303,7 @@ namespace SolidWorksBatchGUI
                             A1.userName = Assignment.extractUserName(A1.folderPath);
                             // The student row is added before unzipping, so a student whose
                             // archive fails to open stays in this data collection with no files.
-                            int studentDBref = dataBaseHelper.AddStudent(dataCollectionIDincrementer, A1.userName);
+                            int studentDBref = dataBaseHelper.AddStudent(dataCollectionID, A1.userName);
 
                             if (Configuration.selectedAssignmentType == assignmentTypes_e.zippedfolders) //files are zipped folders
                             {
@@ -336,18 +336,18 @@ namespace SolidWorksBatchGUI
                             Console.WriteLine(status);
                             Invoke(updateStatusD, status);
 
-                            int assemblyrootfeaturecount = 1;
+                            int fileNumForFolder = 1;
                             foreach (string filepath in flist)
                             {
                                 try
                                 {
-                                    SWFile swf = new SWFile(filepath, grader, A1.userName, assemblyrootfeaturecount);
+                                    SWFile swf = new SWFile(filepath, grader, A1.userName, fileNumForFolder);
                                     if (swf != null && swf.doNotAddToDB == false)
                                     {
-                                        dataBaseHelper.AddStudentFileAndFeatures(swf, studentDBref, dataCollectionIDincrementer);
+                                        dataBaseHelper.AddStudentFileAndFeatures(swf, studentDBref, dataCollectionID);
                                         // This counts only files that were stored, starts at 1 for
                                         // each student, and is passed to the next SWFile.
-                                        assemblyrootfeaturecount++;
+                                        fileNumForFolder++;
                                     }
 
                                     // When files are kept open, all of one student's documents
@@ -408,7 +408,7 @@ namespace SolidWorksBatchGUI
                 // cancellation returns earlier.
                 DateTime dataCollectionEndTime = DateTime.Now;
                 TimeSpan dataCollectionLength = dataCollectionEndTime - startTime;
-                Dictionary<string, string> metrics1 = DbHelperEF.CalculateDataCollectionSpeedMetrics(dataCollectionLength, dataCollectionIDincrementer);
+                Dictionary<string, string> metrics1 = DbHelperEF.CalculateDataCollectionSpeedMetrics(dataCollectionLength, dataCollectionID);
 
                 Invoke(updateStatusD, " ");
                 Invoke(updateStatusD, "Data collection metric");
@@ -501,8 +501,8 @@ namespace SolidWorksBatchGUI
                 {
                     GraderProcessor gp = new GraderProcessor();
                     gp.AssignExcelWorkbook(workbook);
-                    string asd = gp.CalculateAndExportGrades();
-                    Invoke(updateStatusD, asd);
+                    string outputLog = gp.CalculateAndExportGrades();
+                    Invoke(updateStatusD, outputLog);
                 }
                 catch (Exception ex)
                 {
@@ -523,10 +523,10 @@ namespace SolidWorksBatchGUI
             try
             {
                 int AssignmentID = DbHelperEF.CurrentAssignmentID;
-                IXLWorksheet worksheet7 = workbook.Worksheets.Add("Plagiarism Analysis");
+                IXLWorksheet plagiarismWorksheet = workbook.Worksheets.Add("Plagiarism Analysis");
                 CheckForCheating cheating = new CheckForCheating();
-                string asd = cheating.AnalyzeFilesForCheating(worksheet7);
-                Invoke(updateStatusD, asd);
+                string outputLog = cheating.AnalyzeFilesForCheating(plagiarismWorksheet);
+                Invoke(updateStatusD, outputLog);
             }
             catch (Exception ex)
             {
@@ -1153,14 +1153,14 @@ namespace SolidWorksBatchGUI
         }
         private void backgroundWorkerAssignmentMetrics_DoWork(object sender,DoWorkEventArgs e)
         {
-            int numberofStudents = DbHelperEF.GetNumberOfFilesInSelectedAssignment();
+            int numberofFiles = DbHelperEF.GetNumberOfFilesInSelectedAssignment();
             int numberofFeatures = DbHelperEF.GetNumberOfFeaturesInSelectedAssignment();
             int numberofstudentswithsubmissions = DbHelperEF.GetNumberOfStudentsWhoSubmittedSomething();
             string assignmentName = DbHelperEF.GetAssignmentName();
 
             // The summary is printed only when the selected assignment has files and at least one
             // student submitted something.
-            if( numberofStudents > 0 && numberofstudentswithsubmissions > 0)
+            if( numberofFiles > 0 && numberofstudentswithsubmissions > 0)
             {
                 Invoke(updateStatusD, "");
                 System.Text.StringBuilder msg1 = new System.Text.StringBuilder();
@@ -1168,7 +1168,7 @@ namespace SolidWorksBatchGUI
                 msg1.Append("\"");
                 msg1.Append(assignmentName);
                 msg1.Append("\" contains ");
-                msg1.Append(numberofStudents);
+                msg1.Append(numberofFiles);
                 msg1.Append(" files and ");
                 msg1.Append(numberofFeatures);
                 msg1.Append(" features submitted by ");
